@@ -1,0 +1,14 @@
+using System;
+using UnityEngine;
+using System.Collections.Generic;
+using AOT;
+
+public class ATAdWrapper {
+
+    /// <summary>
+    /// The body is empty, so the callback name and message are ignored.
+    /// </summary>
+    public static void InvokeCallback(string callback, Dictionary<String, object>  msgDict) {
+
+    }
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Client request with no fields, asking for all farmland.
+/// </summary>
+public class CsFarmlandGetList {
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Server reply listing the social accounts linked to this user.
+/// </summary>
+public class ScAccountGetSocialConnections : BasedProtoMsg {
+    public PsSocialUserConnection[] connections { get; set; }
+
+}

@@ -1,0 +1,5 @@
+/// <summary>
+/// Server reply with no fields, acknowledging entry into the game.
+/// </summary>
+public class ScUserEnterGame {
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Server reply holding the user's profile.
+/// </summary>
+public class ScUserGetUserInfo {
+     public PsUserInfo userInfo { get; set; }
+
+}
