@@ -3,6 +3,7 @@ using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.mediation.impl;
 using UnityEngine;
 using UnityEngine.UI;
+using Zalrevik;
 
 /// <summary>
 /// Base mediator that keeps bound Text labels in step with the current locale.

@@ -2,6 +2,7 @@ using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using UnityEngine.UI;
+using Zalrevik;
 
 /// <summary>
 /// Fills the Text on this object or a parent with the localised message for MessageCode, formatted

@@ -3,6 +3,8 @@ using UnityEngine;
 
 using strange.extensions.mediation.impl;
 
+using Zalrevik;
+
 namespace RedLottery
 {
     /// <summary>

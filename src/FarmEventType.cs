@@ -1,0 +1,112 @@
+/// <summary>
+/// Event keys on the context dispatcher: module setup events (bound to commands in AppContext),
+/// requests from views and mediators, and the results the message handlers announce.
+/// </summary>
+public enum FarmEventType
+{
+    SdkCommandSetup,
+
+    AdsCommonEvent,
+
+    GameStarted,
+
+    SystemMessageHandlerSetup,
+    SystemNotice,
+
+    AccountCommandSetup,
+    AccountLoginDeviceReq,
+    AccountLoginEnterReq,
+    AccountLoginSuccess,
+    AccountLoginWechatReq,
+    AccountMessageHandlerSetup,
+
+    PlayerCommandSetup,
+    PlayerInfoUpdated,
+    PlayerMessageHandlerSetup,
+
+    HallCommandSetup,
+    HallEnterReq,
+    HallGetChestRewardComplete,
+    HallGetChestRewardRequest,
+    HallGetTransportCarRewardComplete,
+    HallGetTransportCarRewardRequest,
+    HallHideNativeAD,
+    HallHideTotalActiveInfoPanel,
+    HallMessageHandlerSetup,
+    HallOpenCalendarPanel,
+    HallOpenChestInfoPanel,
+    HallOpenDailyRequsetPanel,
+    HallOpenFertilizerPanel,
+    HallOpenGlobalSpeedUpInfoPanel,
+    HallOpenGovernInfoPanel,
+    HallOpenGrowingSpeedUPInfoPanel,
+    HallOpenOrderFormInfoPanel,
+    HallOpenOrderFormRecordPanel,
+    HallOpenPlantInfoPanel,
+    HallOpenTransportCarInfoPanel,
+    HallOpenUserInfoPanel,
+    HallOpenWarehouseInfoPanel,
+    HallShowNativeAD,
+
+    FarmPlayHarvestrAnimation,
+    FarmlandCommandStuep,
+    FarmlandFreshListInfoRequest,
+    FarmlandGlobalPlantGrowingSpeedUpComplete,
+    FarmlandGlobalPlantGrowingSpeedUpRequest,
+    FarmlandGovernPlantRequest,
+    FarmlandHarvestPlantRequest,
+    FarmlandHarvestPlantRequestComplete,
+    FarmlandInfoUpdated,
+    FarmlandMessageHandlerSetup,
+    FarmlandPlantRequest,
+    FarmlandPlantRequestComplete,
+    FarmlandSingelPlantGrowingSpeedUpComplete,
+    FarmlandSingelPlantGrowingSpeedUpRequest,
+    FarmlandUnlockRequest,
+    FarmlandUnlockRequestComplete,
+
+    DailyQuestCommandStuep,
+    DailyQuestGetProgressRequest,
+    DailyQuestGetProgressSuccess,
+    DailyQuestGetRewardSuccess,
+    DailyQuestMessageHandlerSetup,
+
+    OrderFormCommandStuep,
+    OrderFormGetOrderSuccess,
+    OrderFormGetRecordRequest,
+    OrderFormGetRecordSuccess,
+    OrderFormGetRewardRequest,
+    OrderFormGetRewardSuccess,
+    OrderFormMessageHandlerSetup,
+    OrderFormOrderRequest,
+
+    CalenderCommandSetup,
+    CalenderGetCheckInProgressRequest,
+    CalenderGetCheckInProgressSuccess,
+    CalenderMessageHandlerSetup,
+
+    BoosterCommandSetup,
+    BoosterGetQuestComplete,
+    BoosterGetQuestRequest,
+    BoosterMessageHandlerSetup,
+
+    LotteryCommandSetup,
+    LotteryGetBagInfoRequest,
+    LotteryGetBagInfoSuccess,
+    LotteryGetRewardListRequest,
+    LotteryGetRewardListSuccess,
+    LotteryMessageHandlerSetup,
+
+    WareHouseCommandSetup,
+    WareHouseGetBagRequest,
+    WareHouseGetBagSuccess,
+    WareHouseMessageHandlerSetup,
+
+    StealAddCountRequest,
+    StealCommandSetup,
+    StealGetRecordRequest,
+    StealGetRecordSuccess,
+    StealGetStealListRequest,
+    StealGetStealListSuccess,
+    StealMessageHandlerSetup
+}

@@ -1,0 +1,12 @@
+using System;
+
+public class GameUtils
+{
+    /// <summary>
+    /// Milliseconds since the Unix epoch (UTC).
+    /// </summary>
+    public static long CurrentTimeMillis()
+    {
+        return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+    }
+}

@@ -1,0 +1,17 @@
+namespace Zalrevik
+{
+    /// <summary>
+    /// Reads configuration values by key. A missing key gives null, or the default of T.
+    /// </summary>
+    public interface IPropertyResolver
+    {
+        string this[string key] { get; }
+
+        string GetProperty(string key);
+
+        /// <summary>
+        /// The value converted to T, for example "80" to an int or "demo" to an enum.
+        /// </summary>
+        T GetProperty<T>(string key);
+    }
+}
