@@ -78,8 +78,10 @@ namespace UnityPlayer
 
         static void ReadInput()
         {
+            // A reader of its own: Console.ReadLine would hold the console while it waits, and stall the frames' logging.
+            var input = new System.IO.StreamReader(Console.OpenStandardInput(), Encoding.UTF8);
             string line;
-            while ((line = Console.ReadLine()) != null) s_Lines.Add(line);
+            while ((line = input.ReadLine()) != null) s_Lines.Add(line);
             s_Lines.Add(null);
         }
 
