@@ -12,16 +12,17 @@ public class ChestInfoPanelMediator : TinyFarmInfoPanelBaseMediator
 
     public override void OnRegister()
     {
+        view.Init();
         view.dispatcher.AddListener(ChestInfoPanelView.GetRewardRequest, GetRewardRequest);
     }
 
     private void GetRewardRequest()
     {
-        // The ad-complete callback only logs; it dispatches no chest reward request.
         adsService.ShowRewarded(EventSource.WatchAdGetGift,
             delegate
             {
                 Debug.LogWarning("看广告--结束后领取宝箱奖励");
+                dispatcher.Dispatch(FarmEventType.HallGetChestRewardRequest);
             });
     }
 }

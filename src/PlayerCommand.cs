@@ -43,6 +43,7 @@ public class PlayerCommand : EventCommand
         // The hall is entered locally and the enter-game message is sent in the same step.
         dispatcher.Dispatch(FarmEventType.HallEnterReq);
         this.playerMessageSender.CsEnterGame();
+        dispatcher.Dispatch(FarmEventType.GameStarted);
     }
 
     private void FreshPlayerCoinNumber(IEvent data)

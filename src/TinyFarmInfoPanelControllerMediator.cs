@@ -77,11 +77,9 @@ public class TinyFarmInfoPanelControllerMediator : EventMediator
         transform.SetAsLastSibling();
     }
 
-    /// <summary>
-    /// Only raises the container; this handler never creates or shows the panel.
-    /// </summary>
     private void OpenTransportCarInfoPanel(IEvent data)
     {
+        view.TransportCarPanel.ShowPanel();
         transform.SetAsLastSibling();
     }
 

@@ -11,6 +11,7 @@ public class TransportCarInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     public TransportCarInfoPanelView view { get; set; }
     public override void OnRegister()
     {
+        view.Init();
         view.dispatcher.AddListener(TransportCarInfoPanelView.GetRewardRequest, GetRewardRequest);
     }
 

@@ -50,11 +50,14 @@ namespace GameServer
 
         public Accounts accounts { get; } = new Accounts();
 
+        public BackpackService backpack { get; } = new BackpackService();
+
         public Dispatcher()
         {
             accounts.Register(this);
             new SystemService().Register(this);
             new UserService().Register(this);
+            backpack.Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)
