@@ -50,6 +50,7 @@ public class FarmlandManager
         if (farmland == null)
         {
             farmland = new Farmland();
+            _farmlands.Add(farmland);
         }
         farmland.id = source.farmlandDefId;
         farmland.stateCode = source.stateCode;

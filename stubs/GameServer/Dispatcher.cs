@@ -53,13 +53,26 @@ namespace GameServer
         public Dispatcher()
         {
             accounts.Register(this);
-            new SystemService().Register(this);
+            var system = new SystemService();
+            system.Register(this);
             new UserService().Register(this);
+            new FarmlandService(system).Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)
         {
             _routes[type] = new Route {needsAccount = needsAccount, handler = handler};
+        }
+
+        /// <summary>Runs the handler after the one already routed for the type, in the same request.</summary>
+        public void After(string type, MessageHandler handler)
+        {
+            var first = _routes[type].handler;
+            _routes[type].handler = (request, data) =>
+            {
+                first(request, data);
+                handler(request, data);
+            };
         }
 
         /// <summary>Answers one request body (a JSON array of {type, data}) with a JSON array.</summary>
