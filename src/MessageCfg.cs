@@ -11,6 +11,16 @@ public class MessageCfg
     /// </summary>
     public const string system_clientReport = "system_clientReport";
 
+    /// <summary>
+    /// The red-gift opcodes (RedGiftManager's messages): no key for them is written anywhere, so
+    /// they are named as FarmMessageType names its keys, module_action.
+    /// </summary>
+    public const string redGift_getBag = "redGift_getBag";
+    public const string redGift_getQuestState = "redGift_getQuestState";
+    public const string redGift_openReward = "redGift_openReward";
+    public const string redGift_exchange = "redGift_exchange";
+    public const string redGift_getExchangeHistory = "redGift_getExchangeHistory";
+
     public void DoContextConfig(MVCSContext context)
     {
         var mapping = context.injectionBinder.GetInstance<TwoWayMessageMapping>();
@@ -40,6 +50,12 @@ public class MessageCfg
         mapping.AddMapping(FarmMessageType.farmland_getSpeedUp, typeof(CsFarmlandGetSpeedUp), typeof(ScFarmlandGetSpeedUp));
 
         mapping.AddMapping(FarmMessageType.wareHouse_getBag, typeof(CsBackpackGetItemList), typeof(ScBackpackGetItemList));
+
+        mapping.AddMapping(redGift_getBag, typeof(CsRedGiftBag), typeof(ScRedGiftBag));
+        mapping.AddMapping(redGift_getQuestState, typeof(CsRedGiftQuestState), typeof(ScRedGiftQuestState));
+        mapping.AddMapping(redGift_openReward, typeof(CsRedGiftOpenReward), typeof(ScRedGiftOpenReward));
+        mapping.AddMapping(redGift_exchange, typeof(CsRedGiftExchange), typeof(ScRedGiftExchange));
+        mapping.AddMapping(redGift_getExchangeHistory, typeof(CsRedGiftExchangeHistory), typeof(ScRedGiftExchangeHistory));
 
     }
 }

@@ -2,8 +2,6 @@
 using UnityEngine.UI;
 using UnityEngine;
 using Zalrevik;
-using LF;
-using common;
 using UnityEngine.EventSystems;
 
 namespace RedGift {

@@ -2,12 +2,8 @@
 using strange.extensions.mediation.impl;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
-using strange.extensions.timer;
-using strange.extensions.timer.api;
 using UnityEngine.UI;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using common;
-using LF;
 using UnityEngine;
 
 namespace RedGift {

@@ -3,11 +3,6 @@ using UnityEngine.UI;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using Zalrevik;
-using _16._ScratchCards_Script;
-using _16._ScratchCards_Script.Shader;
-using ltth;
-using NordeusUnity.Pub;
-using PokerCard;
 
 namespace RedGift {
 	public class RedGiftWechatManager {
