@@ -55,6 +55,8 @@ namespace GameServer
             accounts.Register(this);
             new SystemService().Register(this);
             new UserService().Register(this);
+            new RedGiftService().Register(this);
+            new SocialService().Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)
