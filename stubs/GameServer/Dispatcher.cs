@@ -60,6 +60,8 @@ namespace GameServer
             new UserService().Register(this);
             backpack.Register(this);
             new FarmlandService(system, backpack).Register(this);
+            new RedGiftService().Register(this);
+            new SocialService().Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)
