@@ -4,6 +4,8 @@ using UnityEngine.UI;
 
 using strange.extensions.dispatcher.eventdispatcher.api;
 
+using Zalrevik.Mui;
+
 namespace RedLottery
 {
     /// <summary>

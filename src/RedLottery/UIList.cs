@@ -5,6 +5,7 @@ using UnityEngine;
 using UnityEngine.Serialization;
 
 using Zalrevik;
+using Zalrevik.Mui;
 
 namespace RedLottery
 {
