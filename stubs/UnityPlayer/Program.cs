@@ -148,15 +148,19 @@ namespace UnityPlayer
             foreach (Transform c in t) CollectActive(c, into);
         }
 
-        /// <summary>The active object at a hierarchy path from the roots, else the one active object whose path ends with it.</summary>
+        /// <summary>The active object at a hierarchy path from the roots, else the one active object whose path ends with it;
+        /// a path ending in #n takes the n-th of the objects it matches, in hierarchy order.</summary>
         static GameObject FindByPath(string path)
         {
             path = path.Trim('/');
+            int nth = 0, hash = path.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(path.Substring(hash + 1), out nth)) path = path.Substring(0, hash);
             List<Transform> all = new List<Transform>();
             foreach (GameObject r in EngineHost.RootObjects) CollectActive(r.transform, all);
-            foreach (Transform t in all) if (PathOf(t) == path) return t.gameObject;
+            if (nth == 0) foreach (Transform t in all) if (PathOf(t) == path) return t.gameObject;
             List<Transform> matches = all.FindAll(t => ("/" + PathOf(t)).EndsWith("/" + path, StringComparison.Ordinal));
-            if (matches.Count == 1) return matches[0].gameObject;
+            if (nth > 0 && nth <= matches.Count) return matches[nth - 1].gameObject;
+            if (nth == 0 && matches.Count == 1) return matches[0].gameObject;
             if (matches.Count == 0) Console.Error.WriteLine("[player] no active object at '" + path + "'");
             else
             {
