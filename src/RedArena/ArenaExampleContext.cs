@@ -5,7 +5,6 @@ using strange.extensions.context.api;
 using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using strange.extensions.injector.api;
-using strange.framework.api;
 using UnityEngine;
 
 namespace RedArena
@@ -28,6 +27,7 @@ namespace RedArena
             injectionBinder.Bind<IEnvironment>().ToValue(env);
 
             // Asking for the instance forces it to be created now, during binding.
+            injectionBinder.Bind<AdsServiceLike>().To<NoopAdsService>().ToSingleton();
             injectionBinder.GetInstance<AdsServiceLike>();
 
             new RedGiftConfiguration().DoContextConfig(this);

@@ -138,6 +138,9 @@ namespace RedArena
             {
                 redGiftView = UnityEngine.Object.FindObjectOfType<RedGiftView>();
             }
+
+            OpenView(arenaView.defenseNoticeView, false);
+            arenaView.defenseNoticeView.SetNotice(member.displayUsername, member.source.loss);
         }
 
         void OnAttackResult(IEvent payload)

@@ -52,6 +52,8 @@ namespace GameServer
 
         public BackpackService backpack { get; } = new BackpackService();
 
+        public ArenaService arena { get; }
+
         public Dispatcher()
         {
             accounts.Register(this);
@@ -60,8 +62,11 @@ namespace GameServer
             new UserService().Register(this);
             backpack.Register(this);
             new FarmlandService(system, backpack).Register(this);
-            new RedGiftService().Register(this);
+            var redGift = new RedGiftService();
+            redGift.Register(this);
             new SocialService().Register(this);
+            arena = new ArenaService(redGift);
+            arena.Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)

@@ -59,6 +59,21 @@ namespace GameServer
             return wallet;
         }
 
+        /// <summary>Adds amount (negative takes away) to the user's balance, rounded to cents, and returns
+        /// the balance now; the arena pays its bonuses through it.</summary>
+        public double Add(int userId, double amount)
+        {
+            Wallet wallet;
+            if (!_wallets.TryGetValue(userId, out wallet))
+            {
+                wallet = new Wallet();
+                _wallets[userId] = wallet;
+            }
+
+            wallet.balance = Math.Round(wallet.balance + amount, 2);
+            return wallet.balance;
+        }
+
         /// <summary>{balance, withdrawalRecordFlag, minWithdrawalAmount, moreXWithdrawalAmount, withdrawalOpts: [{amount, type}]}</summary>
         private static JsonData WalletJson(Wallet wallet)
         {
