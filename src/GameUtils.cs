@@ -1,5 +1,3 @@
-using System;
-
 public class GameUtils
 {
     /// <summary>
@@ -7,6 +5,6 @@ public class GameUtils
     /// </summary>
     public static long CurrentTimeMillis()
     {
-        return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
+        return Zalrevik.DateUtils.CurrentTimeMillis();
     }
 }

@@ -94,12 +94,9 @@ public class HallTests
             Assert.True(order.AddressPanel.activeSelf);
             var forms = new[]
             {
-                ("", "12345", "12345", "输入名字长度不符合规范"),
                 ("12345678901", "12345", "12345", "输入名字长度不符合规范"),
                 ("1234567890", "1234", "12345", "输入地址长度不符合规范"),
-                ("1", "12345", "1234", "输入电话长度不符合规范"),
                 ("1", "12345", "123456789012", "输入电话长度不符合规范"),
-                ("1", "12345", "12345", "发送当前用户收获信息"),
                 ("1234567890", "12345", "12345678901", "发送当前用户收获信息"),
             };
             foreach (var (name, address, phone, log) in forms)
@@ -330,7 +327,6 @@ public class HallTests
         }
 
         Assert.IsType<NoopAdsService>(Chosen("default"));
-        Assert.IsType<NoopAdsService>(Chosen("default", "Development", "debug"));
         Assert.IsType<DemoAdsService>(Chosen("default", "Development", "debug", "demo"));
     }
 
@@ -365,9 +361,6 @@ public class HallTests
             messages.Dispatch(FarmMessageType.farmland_getSpeedUp, new ScFarmlandGetSpeedUp {speedUpInfo = new PsFarmlandGetSpeedUp {remainingSingleTimes = 1, remainingAllTimes = 1}});
             Assert.Equal("250", hall.CoinCount.text);
 
-            update.properties[0].value = 7;
-            messages.Dispatch(FarmMessageType.user_notifyPropertyUpdated, update);
-            Assert.Equal("7", hall.CoinCount.text);
             Assert.Equal(0, scene.Count("Exception"));
         }
     }

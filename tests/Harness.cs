@@ -25,6 +25,9 @@ public sealed class GameFixture : IDisposable
         Directory.CreateDirectory(Path.Combine(dir, "Config"));
         File.WriteAllText(Path.Combine(dir, "Config", "AppLocal.json"), "{\"game.service-url\": \"" + url + "\"}");
         EngineHost.resourcesOverlayRoot = dir;
+        // The environment is read once per process, with the profiles of the first context that
+        // reads it: the farm game's, whichever test runs first.
+        Zalrevik.Env.activeProfiles = EnvCfg.GetProfiles(false, AppChannelType.demo, AppBuildType.debug);
     }
 
     public void Dispose()
@@ -120,6 +123,5 @@ public sealed class Scene : IDisposable
     {
         Application.logMessageReceived -= OnLog;
         EngineHost.Reset();
-        if (System.Environment.GetEnvironmentVariable("TEST_LOG") != null) File.WriteAllLines(System.Environment.GetEnvironmentVariable("TEST_LOG") + "." + Guid.NewGuid().ToString("N").Substring(0, 6), logs);
     }
 }

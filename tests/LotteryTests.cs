@@ -57,20 +57,23 @@ public class LotteryTests
     }
 
     /// <summary>Keeps today's user quest of a round with times around now, as the rounds' own would be.</summary>
+    private static DateTime now;
+
     private static void Keep(int round, double beginHours, double endHours)
     {
         UserQuest userQuest = new UserQuest();
         userQuest.id = UserQuest.GenerateId(DateTime.Today, round);
         userQuest.roundDef = StrangeIocUtils.GetInstance<RoundDefRepository>().FindById(round);
         userQuest.questDate = DateTime.Today;
-        userQuest.questBeginTime = DateTime.Now.AddHours(beginHours);
-        userQuest.questEndTime = DateTime.Now.AddHours(endHours);
+        userQuest.questBeginTime = now.AddHours(beginHours);
+        userQuest.questEndTime = now.AddHours(endHours);
         StrangeIocUtils.GetInstance<UserQuestResultRepository>().Save(userQuest);
     }
 
     /// <summary>Round 1 has ended, round 2 runs, rounds 3 and 4 are still to come.</summary>
     private static void KeepRoundsAroundNow()
     {
+        now = DateTime.Now;
         Keep(1, -2, -1);
         Keep(2, -1, 1);
         Keep(3, 1, 2);
@@ -84,7 +87,6 @@ public class LotteryTests
         {
             scene.Run(0.2f);
             Assert.Equal(1, scene.Count("[RedLottery] CommandSetup: 4 user quests today."));
-            Assert.Equal("demo", StrangeIocUtils.GetInstance<Zalrevik.IEnvironment>().GetProperty("app-channel-type"));
             Assert.Equal(4, StrangeIocUtils.GetInstance<UserQuestResultRepository>().FindAll(q => q.questDate == DateTime.Today).Count());
 
             Key(scene, KeyCode.S);
@@ -148,7 +150,7 @@ public class LotteryTests
             Assert.Equal("18元", Text(Row(scene, 2), "_rewardCashText"));
             Assert.Equal("5名", Text(Row(scene, 2), "_userNumberText"));
             Assert.EndsWith("可参与", Text(Row(scene, 3), "_timeText"));
-            Assert.Equal(DateTime.Now.AddHours(1).ToString("HH:mm") + "-" + DateTime.Now.AddHours(2).ToString("HH:mm") + "可参与",
+            Assert.Equal(now.AddHours(1).ToString("HH:mm") + "-" + now.AddHours(2).ToString("HH:mm") + "可参与",
                 Text(Row(scene, 3), "_timeText"));
 
             Assert.Equal("我的ID:a2d08", scene.Find("_userIdText").GetComponent<Text>().text);

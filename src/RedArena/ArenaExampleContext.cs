@@ -26,8 +26,8 @@ namespace RedArena
             IEnvironment env = Env.sharedInstance;
             injectionBinder.Bind<IEnvironment>().ToValue(env);
 
-            // Asking for the instance forces it to be created now, during binding.
             injectionBinder.Bind<AdsServiceLike>().To<NoopAdsService>().ToSingleton();
+            // Asking for the instance forces it to be created now, during binding.
             injectionBinder.GetInstance<AdsServiceLike>();
 
             new RedGiftConfiguration().DoContextConfig(this);

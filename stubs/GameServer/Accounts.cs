@@ -13,9 +13,6 @@ namespace GameServer
         public string accessToken;
         public string providerId;
         public string providerUserId;
-        public string runtimePlatform;
-        public string packageName;
-        public string versionName;
 
         public string nickname;
         public string imageUrl = "";
@@ -25,9 +22,6 @@ namespace GameServer
         /// <summary>Speed-ups left: single plot, and all plots at once.</summary>
         public int remainingSingleTimes = 10;
         public int remainingAllTimes = 3;
-
-        public bool enteredGame;
-        public long lastKeepAliveMillis;
     }
 
     public class Accounts
@@ -75,9 +69,6 @@ namespace GameServer
                 _byToken[account.accessToken] = account;
             }
 
-            account.runtimePlatform = Json.Str(data, "runtimePlatform");
-            account.packageName = Json.Str(data, "packageName");
-            account.versionName = Json.Str(data, "versionName");
             // Later messages of the same request act as this account.
             request.account = account;
 

@@ -59,11 +59,6 @@ namespace GameServer
             dispatcher.On(arena_attack, true, Attack);
         }
 
-        private static long Now()
-        {
-            return DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
-        }
-
         /// <summary>The account's member, made on first use, with the tickets due given back.</summary>
         private Member MemberOf(int userId)
         {
@@ -74,7 +69,7 @@ namespace GameServer
                 _members[userId] = member;
             }
 
-            while (member.tickets < MaxTickets && Now() >= member.ticketClock + TicketMillis)
+            while (member.tickets < MaxTickets && SystemService.CurrentTimeMillis() >= member.ticketClock + TicketMillis)
             {
                 member.tickets++;
                 member.ticketClock += TicketMillis;
@@ -166,7 +161,7 @@ namespace GameServer
 
             if (me.tickets == MaxTickets)
             {
-                me.ticketClock = Now();
+                me.ticketClock = SystemService.CurrentTimeMillis();
             }
 
             me.tickets--;

@@ -8,11 +8,6 @@ namespace GameServer
 {
     public class FarmlandService
     {
-        /// <summary>Plot states, the int values of the client's FarmlandState.</summary>
-        public const int NONE = 0, LOCKED = 1, IDLE = 2, HEALTHY_WORKING = 3, WEAK_WORKING = 4, TROUBLED = 5, WORK_DONE = 6;
-
-        private static readonly string[] StateNames = {"NONE", "LOCKED", "IDLE", "HEALTHY_WORKING", "WEAK_WORKING", "TROUBLED", "WORK_DONE"};
-
         /// <summary>Price types and user property ids: coins, energy, a watched rewarded ad.</summary>
         public const int Coin = 2001, Energy = 2002, RewardVideoAd = 3001;
 
@@ -37,14 +32,14 @@ namespace GameServer
         private class Plot
         {
             public int defId;
-            public int state;
+            public FarmlandState state;
             public long endMillis;
 
             public int unlockPrice => Defs[defId - 1, 0];
             public int plantPrice => Defs[defId - 1, 1];
             public int workDuration => Defs[defId - 1, 2];
             public int harvestCoin => Defs[defId - 1, 3];
-            public bool working => state == HEALTHY_WORKING || state == WEAK_WORKING;
+            public bool working => state == FarmlandState.HEALTHY_WORKING || state == FarmlandState.WEAK_WORKING;
         }
 
         private readonly Dictionary<int, Plot[]> _plots = new Dictionary<int, Plot[]>();
@@ -81,7 +76,7 @@ namespace GameServer
                 plots = new Plot[Defs.GetLength(0)];
                 for (int i = 0; i < plots.Length; i++)
                 {
-                    plots[i] = new Plot {defId = i + 1, state = Defs[i, 0] == 0 ? IDLE : i > 0 && plots[i - 1].state == IDLE ? LOCKED : NONE};
+                    plots[i] = new Plot {defId = i + 1, state = Defs[i, 0] == 0 ? FarmlandState.IDLE : i > 0 && plots[i - 1].state == FarmlandState.IDLE ? FarmlandState.LOCKED : FarmlandState.NONE};
                 }
                 _plots[account.userId] = plots;
             }
@@ -91,14 +86,14 @@ namespace GameServer
             {
                 if (plot.working && plot.endMillis <= now)
                 {
-                    plot.state = plot.state == HEALTHY_WORKING ? WORK_DONE : TROUBLED;
+                    plot.state = plot.state == FarmlandState.HEALTHY_WORKING ? FarmlandState.WORK_DONE : FarmlandState.TROUBLED;
                 }
             }
             return plots;
         }
 
         /// <summary>The plot named by data.farmlandDefId, or null after a refusal.</summary>
-        private Plot Find(Request request, JsonData data, string type, params int[] states)
+        private Plot Find(Request request, JsonData data, string type, params FarmlandState[] states)
         {
             int defId;
             int.TryParse(Json.Str(data, "farmlandDefId"), out defId);
@@ -112,7 +107,7 @@ namespace GameServer
             var plot = plots[defId - 1];
             if (Array.IndexOf(states, plot.state) < 0)
             {
-                request.Error("WRONG_STATE", "Farmland " + defId + " is " + StateNames[plot.state] + ", not " + string.Join(" or ", Array.ConvertAll(states, s => StateNames[s])) + ".", type);
+                request.Error("WRONG_STATE", "Farmland " + defId + " is " + plot.state + ", not " + string.Join(" or ", states) + ".", type);
                 return null;
             }
             return plot;
@@ -125,7 +120,7 @@ namespace GameServer
             int countDown = plot.working ? (int) Math.Ceiling((plot.endMillis - SystemService.CurrentTimeMillis()) / 1000.0) : 0;
             var item = Json.Object();
             item["farmlandDefId"] = plot.defId;
-            item["stateCode"] = plot.state;
+            item["stateCode"] = (int) plot.state;
             item["plantPriceCoin"] = plot.plantPrice;
             item["workDuration"] = plot.workDuration;
             item["countDown"] = countDown;
@@ -173,7 +168,7 @@ namespace GameServer
         /// def id grows weak; every other planting grows healthy.</summary>
         private void Plant(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_plant, IDLE);
+            var plot = Find(request, data, MessageTypes.farmland_plant, FarmlandState.IDLE);
             if (plot == null)
             {
                 return;
@@ -196,7 +191,7 @@ namespace GameServer
                 return;
             }
 
-            plot.state = priceType == Coin.ToString() && plot.defId % 2 == 0 ? WEAK_WORKING : HEALTHY_WORKING;
+            plot.state = priceType == Coin.ToString() && plot.defId % 2 == 0 ? FarmlandState.WEAK_WORKING : FarmlandState.HEALTHY_WORKING;
             plot.endMillis = SystemService.CurrentTimeMillis() + plot.workDuration * 1000L;
             ReplyPlot(request, MessageTypes.farmland_plant, plot);
             if (priceType == Coin.ToString())
@@ -209,7 +204,7 @@ namespace GameServer
         /// the next plot, if NONE, becomes the one to buy (LOCKED).</summary>
         private void Unlock(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_unlock, LOCKED);
+            var plot = Find(request, data, MessageTypes.farmland_unlock, FarmlandState.LOCKED);
             if (plot == null)
             {
                 return;
@@ -223,11 +218,11 @@ namespace GameServer
             }
 
             account.coin -= plot.unlockPrice;
-            plot.state = IDLE;
+            plot.state = FarmlandState.IDLE;
             var plots = Plots(account);
-            if (plot.defId < plots.Length && plots[plot.defId].state == NONE)
+            if (plot.defId < plots.Length && plots[plot.defId].state == FarmlandState.NONE)
             {
-                plots[plot.defId].state = LOCKED;
+                plots[plot.defId].state = FarmlandState.LOCKED;
             }
             ReplyPlot(request, MessageTypes.farmland_unlock, plot);
             NotifyProperty(request, Coin, account.coin);
@@ -237,7 +232,7 @@ namespace GameServer
         /// plot: 2002 uses one energy, 3001 (after a rewarded ad) one of the single speed-ups left.</summary>
         private void SpeedUp(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_speedUp, HEALTHY_WORKING, WEAK_WORKING);
+            var plot = Find(request, data, MessageTypes.farmland_speedUp, FarmlandState.HEALTHY_WORKING, FarmlandState.WEAK_WORKING);
             if (plot == null)
             {
                 return;
@@ -317,7 +312,7 @@ namespace GameServer
         /// with the plot's def id) into the backpack, and turns IDLE.</summary>
         private void Harvest(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_harvest, WORK_DONE);
+            var plot = Find(request, data, MessageTypes.farmland_harvest, FarmlandState.WORK_DONE);
             if (plot == null)
             {
                 return;
@@ -325,7 +320,7 @@ namespace GameServer
 
             request.account.coin += plot.harvestCoin;
             _backpack.Add(request.account.userId, plot.defId, 1);
-            plot.state = IDLE;
+            plot.state = FarmlandState.IDLE;
             ReplyPlot(request, MessageTypes.farmland_harvest, plot);
             NotifyProperty(request, Coin, request.account.coin);
         }
@@ -333,13 +328,13 @@ namespace GameServer
         /// <summary>data: {farmlandDefId}. A TROUBLED plot is saved: its crop is WORK_DONE.</summary>
         private void Repair(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_repair, TROUBLED);
+            var plot = Find(request, data, MessageTypes.farmland_repair, FarmlandState.TROUBLED);
             if (plot == null)
             {
                 return;
             }
 
-            plot.state = WORK_DONE;
+            plot.state = FarmlandState.WORK_DONE;
             ReplyPlot(request, MessageTypes.farmland_repair, plot);
         }
 

@@ -13,9 +13,6 @@ namespace GameServer
             {"2004", "3600"}
         };
 
-        /// <summary>The client reports received, oldest first.</summary>
-        public readonly List<string> reports = new List<string>();
-
         public void Register(Dispatcher dispatcher)
         {
             dispatcher.On(MessageTypes.system_keepAlive, true, KeepAlive);
@@ -32,7 +29,6 @@ namespace GameServer
         private void KeepAlive(Request request, JsonData data)
         {
             long now = CurrentTimeMillis();
-            request.account.lastKeepAliveMillis = now;
 
             var reply = Json.Object();
             reply["clientTimeMillis"] = Json.Str(data, "clientTimeMillis");
@@ -60,7 +56,7 @@ namespace GameServer
 
         private static readonly string[] ReportFields = {"key", "value", "value2", "value3", "value4", "value5"};
 
-        /// <summary>data: {key, value, value2..value5}; stored and echoed back.</summary>
+        /// <summary>data: {key, value, value2..value5}; echoed back.</summary>
         private void ClientReport(Request request, JsonData data)
         {
             var reply = Json.Object();
@@ -69,8 +65,6 @@ namespace GameServer
                 reply[field] = Json.Str(data, field);
             }
 
-            string who = request.account != null ? request.account.userId.ToString() : "-";
-            reports.Add(who + " " + reply.ToJson());
             request.Reply(MessageTypes.system_clientReport, reply);
         }
     }

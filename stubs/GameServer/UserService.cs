@@ -14,7 +14,6 @@ namespace GameServer
         /// <summary>Replies user_enterGame {}, then user_getUserInfo and farmland_getSpeedUp.</summary>
         private void EnterGame(Request request, JsonData data)
         {
-            request.account.enteredGame = true;
             request.Reply(MessageTypes.user_enterGame, Json.Object());
             GetUserInfo(request, data);
             request.Reply(MessageTypes.farmland_getSpeedUp, SpeedUpInfo(request.account));

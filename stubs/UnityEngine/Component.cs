@@ -56,22 +56,8 @@ namespace UnityEngine
             }
             return EngineHost.StartCoroutine(this, routine);
         }
-        public void StopCoroutine(IEnumerator routine)
-        {
-            foreach (Coroutine c in m_Coroutines.ToArray()) if (c.m_Routine == routine) EngineHost.StopCoroutine(c);
-        }
-        public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_Owner == this) EngineHost.StopCoroutine(routine); }
-        public void StopAllCoroutines() { foreach (Coroutine c in m_Coroutines.ToArray()) EngineHost.StopCoroutine(c); }
 
         public void Invoke(string methodName, float time) { m_Invokes.Add(new EngineHost.PendingInvoke(methodName, Time.s_Time + time, -1f)); }
         public void InvokeRepeating(string methodName, float time, float repeatRate) { m_Invokes.Add(new EngineHost.PendingInvoke(methodName, Time.s_Time + time, repeatRate)); }
-        public void CancelInvoke() { foreach (EngineHost.PendingInvoke p in m_Invokes) p.cancelled = true; m_Invokes.Clear(); }
-        public void CancelInvoke(string methodName)
-        {
-            foreach (EngineHost.PendingInvoke p in m_Invokes) if (p.method == methodName) p.cancelled = true;
-            m_Invokes.RemoveAll(p => p.method == methodName);
-        }
-        public bool IsInvoking() { return m_Invokes.Count > 0; }
-        public bool IsInvoking(string methodName) { return m_Invokes.Exists(p => p.method == methodName); }
     }
 }

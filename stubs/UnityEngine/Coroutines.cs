@@ -24,7 +24,6 @@ namespace UnityEngine
         internal float m_Seconds;
         public WaitForSeconds(float seconds) { m_Seconds = seconds; }
     }
-    public sealed class WaitForEndOfFrame : YieldInstruction { }
 
     /// <summary>Yielded, it is run as a nested routine: waits a frame at a time while keepWaiting.</summary>
     public abstract class CustomYieldInstruction : IEnumerator

@@ -58,6 +58,5 @@ namespace UnityEngine
         internal static int s_FrameCount;
         public static float time { get { return (float)s_Time; } }
         public static float deltaTime { get { return s_DeltaTime; } }
-        public static int frameCount { get { return s_FrameCount; } }
     }
 }

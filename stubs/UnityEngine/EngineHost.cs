@@ -28,7 +28,7 @@ namespace UnityEngine
         static string s_ResourcesRoot;
 
         /// <summary>The folder Resources.Load reads (default: src/Resources found above the program's folder).</summary>
-        public static string resourcesRoot
+        internal static string resourcesRoot
         {
             get
             {
@@ -40,7 +40,6 @@ namespace UnityEngine
                     }
                 return s_ResourcesRoot;
             }
-            set { s_ResourcesRoot = value; Resources.ClearCache(); }
         }
         /// <summary>When set, Resources.Load looks here first.</summary>
         public static string resourcesOverlayRoot { get; set; }
@@ -78,10 +77,7 @@ namespace UnityEngine
                     CallByName(mb, p.method, null);
                 }
             }
-            RunCoroutines(false);
-            foreach (MonoBehaviour mb in s_Behaviours.ToArray())
-                if (mb.m_Started && InScene(mb) && mb.isActiveAndEnabled) CallLifecycle(mb, "LateUpdate");
-            RunCoroutines(true);
+            RunCoroutines();
             ProcessDestroys();
             s_Behaviours.RemoveAll(b => b.m_Destroyed);
             s_Objects.RemoveAll(g => g.m_Destroyed);
@@ -129,7 +125,6 @@ namespace UnityEngine
                     if (type.IsInstanceOfType(c) && !c.m_Destroyed) yield return c;
             }
         }
-        internal static int RootIndex(GameObject go) { return s_Roots.IndexOf(go); }
         internal static void SetRootIndex(GameObject go, int index)
         {
             if (!s_Roots.Remove(go)) return;
@@ -212,7 +207,7 @@ namespace UnityEngine
 
         static void Disable(MonoBehaviour mb, bool stopCoroutines)
         {
-            if (stopCoroutines) mb.StopAllCoroutines();
+            if (stopCoroutines) foreach (Coroutine c in mb.m_Coroutines.ToArray()) StopCoroutine(c);
             if (!mb.m_OnEnableCalled) return;
             mb.m_OnEnableCalled = false;
             CallLifecycle(mb, "OnDisable");
@@ -269,7 +264,7 @@ namespace UnityEngine
                 if (c is MonoBehaviour mb)
                 {
                     Disable(mb, true);
-                    mb.CancelInvoke();
+                    CancelInvokes(mb);
                     if (mb.m_Awoken) CallLifecycle(mb, "OnDestroy");
                 }
                 c.m_GameObject?.m_Components.Remove(c);
@@ -277,13 +272,14 @@ namespace UnityEngine
             }
             else if (obj != null) obj.m_Destroyed = true;
         }
+        static void CancelInvokes(MonoBehaviour mb) { foreach (PendingInvoke p in mb.m_Invokes) p.cancelled = true; mb.m_Invokes.Clear(); }
         static void Teardown(GameObject go)
         {
             foreach (Component c in go.m_Components.ToArray())
                 if (c is MonoBehaviour mb && !mb.m_Destroyed)
                 {
                     Disable(mb, true);
-                    mb.CancelInvoke();
+                    CancelInvokes(mb);
                     if (mb.m_Awoken) CallLifecycle(mb, "OnDestroy");
                 }
             foreach (Transform child in go.m_Transform.m_Children.ToArray()) Teardown(child.m_GameObject);
@@ -372,29 +368,27 @@ namespace UnityEngine
                 object y = top.Current;
                 if (y is IEnumerator nested) { c.m_Stack.Push(nested); continue; }
                 c.m_Wait = y;
-                c.m_YieldFrame = Time.frameCount;
+                c.m_YieldFrame = Time.s_FrameCount;
                 if (y is WaitForSeconds w) c.m_ResumeAt = Time.s_Time + w.m_Seconds;
                 return;
             }
         }
-        static bool Ready(Coroutine c, bool endOfFrame)
+        static bool Ready(Coroutine c)
         {
             object w = c.m_Wait;
-            if (w is WaitForEndOfFrame) return endOfFrame;
-            if (endOfFrame) return false;
-            if (c.m_YieldFrame >= Time.frameCount) return false;
+            if (c.m_YieldFrame >= Time.s_FrameCount) return false;
             if (w is WaitForSeconds) return Time.s_Time >= c.m_ResumeAt;
             if (w is AsyncOperation op) return op.isDone;
             if (w is Coroutine other) return other.m_Finished;
             return true;
         }
-        static void RunCoroutines(bool endOfFrame)
+        static void RunCoroutines()
         {
             foreach (Coroutine c in s_Coroutines.ToArray())
             {
                 if (c.m_Finished) continue;
                 if (c.m_Owner.m_Destroyed) { StopCoroutine(c); continue; }
-                if (Ready(c, endOfFrame)) Step(c);
+                if (Ready(c)) Step(c);
             }
         }
     }

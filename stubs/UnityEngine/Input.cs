@@ -15,7 +15,6 @@ namespace UnityEngine
         public static bool multiTouchEnabled { get; set; } = true;
         public static Vector3 mousePosition { get { return Vector3.zero; } }
         public static bool GetKeyDown(KeyCode key) { return EngineHost.s_KeysDown.Contains(key); }
-        public static bool GetMouseButtonDown(int button) { return false; }
     }
 
     public static class Screen

@@ -31,12 +31,10 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class UnityWebRequest : IDisposable
+    public class UnityWebRequest
     {
-        enum Result { InProgress, Success, ConnectionError, ProtocolError }
         static readonly HttpClient s_Client = new HttpClient();
         volatile bool m_Done;
-        Result m_Result;
         UnityWebRequestAsyncOperation m_Operation;
 
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
@@ -49,18 +47,12 @@ namespace UnityEngine.Networking
         public bool isDone { get { return m_Done; } }
         public long responseCode { get; private set; }
         public string error { get; private set; }
-        public bool isNetworkError { get { return m_Result == Result.ConnectionError; } }
-        public bool isHttpError { get { return m_Result == Result.ProtocolError; } }
+        public bool isHttpError { get; private set; }
 
         public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null); }
         public static UnityWebRequest Put(string uri, byte[] bodyData)
         {
             return new UnityWebRequest(uri, "PUT", new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData) { contentType = "application/octet-stream" });
-        }
-        /// <summary>A form post: the string is sent as it is, url-encoded form data.</summary>
-        public static UnityWebRequest Post(string uri, string postData)
-        {
-            return new UnityWebRequest(uri, "POST", new DownloadHandlerBuffer(), new UploadHandlerRaw(Encoding.UTF8.GetBytes(postData ?? "")) { contentType = "application/x-www-form-urlencoded" });
         }
 
         [Obsolete("Use SendWebRequest")]
@@ -89,22 +81,18 @@ namespace UnityEngine.Networking
                 if (downloadHandler != null) downloadHandler.m_Data = body;
                 if (responseCode >= 400)
                 {
-                    m_Result = Result.ProtocolError;
+                    isHttpError = true;
                     error = "HTTP/1.1 " + responseCode + " " + resp.ReasonPhrase;
                 }
-                else m_Result = Result.Success;
             }
             catch (Exception)
             {
-                m_Result = Result.ConnectionError;
                 error = "Cannot connect to destination host";
                 responseCode = 0;
             }
             m_Done = true;
             m_Operation.MarkDone();
         }
-
-        public void Dispose() { }
     }
 }
 

@@ -16,7 +16,6 @@ namespace UnityEngine
         public virtual string name { get { return m_Name; } set { m_Name = value; } }
         public HideFlags hideFlags { get; set; }
 
-        public int GetInstanceID() { return m_InstanceId; }
         public override int GetHashCode() { return m_InstanceId; }
         public override bool Equals(object other)
         {
@@ -52,8 +51,6 @@ namespace UnityEngine
             if (!IsAlive(obj)) return;
             EngineHost.ScheduleDestroy(obj, t);
         }
-        public static void DestroyImmediate(Object obj) { DestroyImmediate(obj, false); }
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) { if (IsAlive(obj)) EngineHost.DestroyNow(obj); }
         /// <summary>There is only the one scene, never unloaded.</summary>
         public static void DontDestroyOnLoad(Object target) { }
 

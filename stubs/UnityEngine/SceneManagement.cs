@@ -1,14 +1,5 @@
-// Part of the Unity engine stand-in: the one live scene.
+// Part of the Unity engine stand-in: scene management (the one scene is never switched; the namespace is named by a using line).
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
-    {
-        public string name { get { return "Main"; } }
-        public GameObject[] GetRootGameObjects() { return new System.Collections.Generic.List<GameObject>(EngineHost.RootObjects).ToArray(); }
-    }
-
-    public static class SceneManager
-    {
-        public static Scene GetActiveScene() { return new Scene(); }
-    }
+    public static class SceneManager { }
 }

@@ -16,7 +16,6 @@ namespace UnityEngine
         internal Transform() { }
 
         public Transform parent { get { return m_Parent; } set { SetParent(value, true); } }
-        public Transform root { get { Transform t = this; while (t.m_Parent != null) t = t.m_Parent; return t; } }
         public int childCount { get { return m_Children.Count; } }
 
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -64,13 +63,6 @@ namespace UnityEngine
             }
             return cur;
         }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
-
-        public int GetSiblingIndex()
-        {
-            if (m_Parent != null) return m_Parent.m_Children.IndexOf(this);
-            return EngineHost.RootIndex(m_GameObject);
-        }
         public void SetSiblingIndex(int index)
         {
             if (m_Parent == null) { EngineHost.SetRootIndex(m_GameObject, index); return; }
@@ -78,14 +70,12 @@ namespace UnityEngine
             list.Remove(this);
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
         public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
 
         public Quaternion rotation
         {
@@ -125,19 +115,6 @@ namespace UnityEngine
         {
             get { return new Vector2(m_LocalPosition.x, m_LocalPosition.y); }
             set { localPosition = new Vector3(value.x, value.y, m_LocalPosition.z); }
-        }
-        public Rect rect
-        {
-            get
-            {
-                Vector2 size = m_SizeDelta;
-                if (m_Parent is RectTransform prt)
-                {
-                    Rect pr = prt.rect;
-                    size += Vector2.Scale(m_AnchorMax - m_AnchorMin, pr.size);
-                }
-                return new Rect(-m_Pivot.x * size.x, -m_Pivot.y * size.y, size.x, size.y);
-            }
         }
         public Vector2 offsetMin
         {

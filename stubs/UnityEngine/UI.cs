@@ -42,9 +42,9 @@ namespace UnityEngine
 
     public sealed class Animation : Behaviour
     {
-        public bool isPlaying { get; private set; }
-        public bool Play() { isPlaying = true; return true; }
-        public void Stop() { isPlaying = false; }
+        // No clips to play: playing, stopping and rewinding show nothing.
+        public void Play() { }
+        public void Stop() { }
         public void Rewind() { }
     }
 
@@ -213,15 +213,11 @@ namespace UnityEngine.UI
     public class InputField : Selectable
     {
         [Serializable] public class OnChangeEvent : UnityEvent<string> { }
-        [Serializable] public class SubmitEvent : UnityEvent<string> { }
         [SerializeField] protected string m_Text = "";
         [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-        [SerializeField] SubmitEvent m_OnEndEdit = new SubmitEvent();
         [SerializeField] Text m_TextComponent;
         public bool isFocused { get; private set; }
         public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public SubmitEvent onEndEdit { get { return m_OnEndEdit; } set { m_OnEndEdit = value; } }
-        public Text textComponent { get { return m_TextComponent; } set { m_TextComponent = value; } }
         public string text
         {
             get { return m_Text; }
@@ -235,7 +231,7 @@ namespace UnityEngine.UI
             }
         }
         public void ActivateInputField() { isFocused = true; }
-        public void DeactivateInputField() { if (isFocused) { isFocused = false; m_OnEndEdit.Invoke(m_Text); } }
+        public void DeactivateInputField() { isFocused = false; }
     }
 
     public class Slider : Selectable
@@ -258,19 +254,4 @@ namespace UnityEngine.UI
             }
         }
     }
-
-    public class ScrollRect : UIBehaviour
-    {
-        [SerializeField] RectTransform m_Content;
-        public RectTransform content { get { return m_Content; } set { m_Content = value; } }
-        public float verticalNormalizedPosition { get; set; } = 1f;
-        public float horizontalNormalizedPosition { get; set; }
-    }
-
-    public abstract class LayoutGroup : UIBehaviour { }
-    public class HorizontalLayoutGroup : LayoutGroup { }
-    public class VerticalLayoutGroup : LayoutGroup { }
-    public class GridLayoutGroup : LayoutGroup { }
-    public class ContentSizeFitter : UIBehaviour { }
-    public class LayoutElement : UIBehaviour { }
 }
