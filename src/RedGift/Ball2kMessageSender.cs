@@ -3,10 +3,10 @@ using UnityEngine;
 namespace RedGift
 {
     /// <summary>
-    /// Sends the red-gift module's messages: sign-in, keep-alive, wallet, quest states, packets,
+    /// Sends the red-gift module's messages: sign-in, keep-alive (the system sender's), wallet, quest states, packets,
     /// cash-out history and social connections.
     /// </summary>
-    public class Ball2kMessageSender : BasedMessageSender
+    public class Ball2kMessageSender : TinyFarm.System.SystemMessageSender
     {
         [Inject]
         public RedGiftProperties redGiftProperties { get; set; }
@@ -26,14 +26,6 @@ namespace RedGift
             cs.packageName = Application.identifier;
             cs.versionName = redGiftProperties.versionName;
             cs.hbType = redGiftProperties.hbType;
-            SendMessage(cs);
-        }
-
-        public void CsSystemKeepAlive(string clientTimeMillis, string pingTimeMillis)
-        {
-            var cs = new CsSystemKeepAlive();
-            cs.clientTimeMillis = clientTimeMillis;
-            cs.pingTimeMillis = pingTimeMillis;
             SendMessage(cs);
         }
 
