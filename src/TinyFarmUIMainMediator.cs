@@ -29,6 +29,8 @@ public class TinyFarmUIMainMediator : EventMediator
         view.dispatcher.AddListener(view.ClickGlobalSpeedUpEvent, ClickGlobalSpeedUpEvent);
         view.dispatcher.AddListener(view.ClickTouCaiEvent, ClickTouCai);
         view.dispatcher.AddListener(view.ClickIconEvent, ClickIcon);
+        view.dispatcher.AddListener(view.ClickChestEvent, ClickChest);
+        view.dispatcher.AddListener(view.ClickTransportCarEvent, ClickTransportCar);
         
         dispatcher.AddListener(FarmEventType.FarmPlayHarvestrAnimation,PlayHarvestrAnimation);
         dispatcher.AddListener(TinyFarmUIMainView.UpdateAvatarCoinNumberEvent,UpdateAvatarCoinNumber);
@@ -68,6 +70,16 @@ public class TinyFarmUIMainMediator : EventMediator
         dispatcher.Dispatch(FarmEventType.HallOpenUserInfoPanel);
     }
     
+    private void ClickChest()
+    {
+        dispatcher.Dispatch(FarmEventType.HallOpenChestInfoPanel);
+    }
+
+    private void ClickTransportCar()
+    {
+        dispatcher.Dispatch(FarmEventType.HallOpenTransportCarInfoPanel);
+    }
+
     private void ClickWareHouse()
     {
         dispatcher.Dispatch(FarmEventType.HallOpenWarehouseInfoPanel);

@@ -47,6 +47,12 @@ public class TinyFarmUIMainView : View
     
     [HideInInspector]
     public string ClickIconEvent = "TinyFarmUIMainView_ClickIconEvent";
+
+    [HideInInspector]
+    public string ClickChestEvent = "TinyFarmUIMainView_ClickChestEvent";
+
+    [HideInInspector]
+    public string ClickTransportCarEvent = "TinyFarmUIMainView_ClickTransportCarEvent";
     
     public Button WareHouse;
     public Button SellPlant;
@@ -60,6 +66,8 @@ public class TinyFarmUIMainView : View
     /// </summary>
     public Button DaoCaoRen;
     public Button TouCai;
+    public Button ChestBtn;
+    public Button TransportCarBtn;
     public Text CoinCount;
 
     /// <summary>
@@ -76,6 +84,8 @@ public class TinyFarmUIMainView : View
         DaoCaoRen.onClick.AddListener(OnDaoCaoRenBtn);
         TouCai.onClick.AddListener(OnClickTouCai);
         IconBtn.onClick.AddListener(OnClickIcon);
+        ChestBtn.onClick.AddListener(OnClickChest);
+        TransportCarBtn.onClick.AddListener(OnClickTransportCar);
     }
 
 	private Player _player;
@@ -170,6 +180,16 @@ public class TinyFarmUIMainView : View
     private void OnClickIcon()
     {
         dispatcher.Dispatch(ClickIconEvent);
+    }
+
+    private void OnClickChest()
+    {
+        dispatcher.Dispatch(ClickChestEvent);
+    }
+
+    private void OnClickTransportCar()
+    {
+        dispatcher.Dispatch(ClickTransportCarEvent);
     }
 
     private void OnDaoCaoRenBtn()

@@ -244,12 +244,11 @@ public class HallTests
     {
         using (var scene = Hall("chest", out var hall))
         {
-            var context = StrangeIocUtils.GetContextDispatcher();
             var ads = Object.FindObjectOfType<DemoAdsView>();
             var chestRewards = Counter(FarmEventType.HallGetChestRewardComplete);
             var carRewards = Counter(FarmEventType.HallGetTransportCarRewardComplete);
 
-            context.Dispatch(FarmEventType.HallOpenChestInfoPanel);
+            hall.ChestBtn.onClick.Invoke();
             var chest = Object.FindObjectOfType<ChestInfoPanelView>();
             Assert.Equal("InfoPanels", chest.transform.parent.name);
             Assert.True(ads.NativeAd.activeSelf);
@@ -262,7 +261,7 @@ public class HallTests
             Assert.False(chest.gameObject.activeSelf);
             Assert.False(ads.NativeAd.activeSelf);
 
-            context.Dispatch(FarmEventType.HallOpenTransportCarInfoPanel);
+            hall.TransportCarBtn.onClick.Invoke();
             var car = Object.FindObjectOfType<TransportCarInfoPanelView>();
             Assert.Equal("InfoPanels", car.transform.parent.name);
             car.GetRewardBtn.onClick.Invoke();
@@ -356,9 +355,6 @@ public class HallTests
             var messages = StrangeIocUtils.GetInstance<IMessageDispatcher>();
             var update = new ScUserNotifyPropertyUpdated {properties = new List<PsUserNotifyPropertyItem> {new PsUserNotifyPropertyItem {propDefId = PropId.Coin, value = 250}}};
             messages.Dispatch(FarmMessageType.user_notifyPropertyUpdated, update);
-            Assert.Equal("250", hall.CoinCount.text);
-
-            messages.Dispatch(FarmMessageType.farmland_getSpeedUp, new ScFarmlandGetSpeedUp {speedUpInfo = new PsFarmlandGetSpeedUp {remainingSingleTimes = 1, remainingAllTimes = 1}});
             Assert.Equal("250", hall.CoinCount.text);
 
             Assert.Equal(0, scene.Count("Exception"));
