@@ -13,16 +13,13 @@ namespace TinyFarm.System
             SendMessage(cs);
         }
 
-        public void CsSystemClientReport(string key, string value = null, string value2 = null, string value3 = null,
-            string value4 = null, string value5 = null)
+        public void CsSystemClientReport(string key, string value = null, string value2 = null, string value3 = null)
         {
             var cs = new CsSystemClientReport();
             cs.key = key;
             cs.value = value;
             cs.value2 = value2;
             cs.value3 = value3;
-            cs.value4 = value4;
-            cs.value5 = value5;
             SendMessage(cs);
         }
     }

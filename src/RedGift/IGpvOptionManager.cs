@@ -1,16 +1,9 @@
 namespace RedGift
 {
     /// <summary>
-    /// The remote game options (GPV) by option id: value1, or value1 and value2.
+    /// The holder of the remote game options (GPV): RedGiftManager.
     /// </summary>
     public interface IGpvOptionManager
     {
-        string GetValue(string name);
-
-        T GetValue<T>(string name);
-
-        string[] GetValues(string name);
-
-        T[] GetValues<T>(string name);
     }
 }

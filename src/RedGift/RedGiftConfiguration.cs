@@ -33,7 +33,7 @@ namespace RedGift
             injectionBinder.Bind<Ball2kMessageSender>().ToSingleton();
             injectionBinder.Bind<RedGiftManager>().ToSingleton();
             // Made now, so its listeners are in place before anything is dispatched.
-            injectionBinder.Bind<IGpvOptionManager>().ToValue(injectionBinder.GetInstance<RedGiftManager>());
+            injectionBinder.GetInstance<RedGiftManager>();
             injectionBinder.Bind<RedGiftWechatManager>().ToSingleton();
 
             context.mediationBinder.Bind<RedGiftView>().To<RedGiftMediator>();

@@ -24,10 +24,6 @@ namespace RedGift
         GiveUpReq,
         OnCloseRewardedView,
         CheckLotteryShowEvent,
-        /// <summary>
-        /// An accepted packet's reply (ScRedGiftOpenReward), after its wallet has gone out as BagInfo.
-        /// </summary>
-        RedGiftRewardReceived,
         WaitToTake_RedGiftDG,
         WaitToTake_ChangeBoxIconClickCallBack,
         WaitToTake_StartLock,

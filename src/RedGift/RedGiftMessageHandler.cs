@@ -75,12 +75,7 @@ namespace RedGift
 
         private void redGift_openReward(IEvent e)
         {
-            var payload = (ScRedGiftOpenReward) e.data;
-            dispatcher.Dispatch(RedGiftEvents.BagInfo, payload.wallet);
-            if (payload.giveUpFlag == 0)
-            {
-                dispatcher.Dispatch(RedGiftEvents.RedGiftRewardReceived, payload);
-            }
+            dispatcher.Dispatch(RedGiftEvents.BagInfo, ((ScRedGiftOpenReward) e.data).wallet);
         }
 
         private void redGift_exchange(IEvent e)

@@ -1,4 +1,5 @@
 using System;
+using Zalrevik.Data;
 
 namespace RedLottery
 {
@@ -8,6 +9,7 @@ namespace RedLottery
     /// </summary>
     public class UserQuest
     {
+        [Id]
         public string id { get; set; }
 
         public RoundDef roundDef { get; set; }

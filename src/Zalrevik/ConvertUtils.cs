@@ -5,7 +5,7 @@ namespace Zalrevik
 {
     /// <summary>
     /// Converts values, mostly config and message strings, to the type a member needs: numbers,
-    /// bool, enums (by name or number) and strings. Culture-independent.
+    /// bool and strings. Culture-independent.
     /// </summary>
     public static class ConvertUtils
     {
@@ -38,10 +38,9 @@ namespace Zalrevik
         /// </summary>
         public static object ConvertTo(object value, Type type)
         {
-            Type nullableOf = Nullable.GetUnderlyingType(type);
             if (value == null)
             {
-                return type.IsValueType && nullableOf == null ? Activator.CreateInstance(type) : null;
+                return type.IsValueType ? Activator.CreateInstance(type) : null;
             }
 
             if (type.IsInstanceOfType(value))
@@ -49,21 +48,12 @@ namespace Zalrevik
                 return value;
             }
 
-            Type targetType = nullableOf ?? type;
-            if (targetType == typeof(string))
+            if (type == typeof(string))
             {
                 return Convert.ToString(value, CultureInfo.InvariantCulture);
             }
 
-            if (targetType.IsEnum)
-            {
-                string text = value as string;
-                return text != null
-                    ? Enum.Parse(targetType, text.Trim(), true)
-                    : Enum.ToObject(targetType, value);
-            }
-
-            return Convert.ChangeType(value, targetType, CultureInfo.InvariantCulture);
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }
     }
 }

@@ -5,8 +5,8 @@ using System.Reflection;
 namespace Zalrevik.Data
 {
     /// <summary>
-    /// Keeps entities in memory by key. The key is the member marked [Id], or else the member
-    /// named "id". Saving an entity with a key that is already there replaces the stored one.
+    /// Keeps entities in memory by key. The key is the member marked [Id]. Saving an entity with a
+    /// key that is already there replaces the stored one.
     /// </summary>
     public class KeyValueRepository<T, TKey>
     {
@@ -77,7 +77,6 @@ namespace Zalrevik.Data
 
         private static MemberInfo FindIdMember(Type type)
         {
-            MemberInfo named = null;
             foreach (MemberInfo member in type.GetMembers(BindingFlags.Public | BindingFlags.Instance))
             {
                 if (!(member is PropertyInfo || member is FieldInfo))
@@ -89,19 +88,9 @@ namespace Zalrevik.Data
                 {
                     return member;
                 }
-
-                if (member.Name == "id")
-                {
-                    named = member;
-                }
             }
 
-            if (named == null)
-            {
-                throw new InvalidOperationException("[KeyValueRepository] No [Id] member in " + type.FullName);
-            }
-
-            return named;
+            throw new InvalidOperationException("[KeyValueRepository] No [Id] member in " + type.FullName);
         }
     }
 }
