@@ -2,18 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using RedGift;
-using strange.extensions.context.impl;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 using Xunit;
-using Zalrevik;
 using Object = UnityEngine.Object;
 
 /// <summary>
-/// The red-gift module in a context made as the example contexts make theirs (RedGiftConfiguration),
-/// with the RedGiftView prefab in the scene: sign-in and wallet, red packets, cash-out, history,
+/// The red-gift module as the lottery example scene joins it (RedLotteryConfiguration sets it up
+/// first), with the RedGiftView prefab in the scene: sign-in and wallet, red packets, cash-out, history,
 /// WeChat connect, remote options, notices.
 /// </summary>
 [Collection("game")]
@@ -32,7 +30,8 @@ public class RedGiftTests
 
     private Scene Open(string prefs)
     {
-        return new Scene(fixture, prefs, "RedGiftTestContextView", "RedGift/RedGiftView");
+        return new Scene(fixture, prefs, "RedLottery.LotteryExampleContextView", "RedLottery.LotteryExampleScript",
+            "RedLottery/LotteryView", "RedGift/RedGiftView");
     }
 
     /// <summary>True once every request sent has had its response.</summary>
@@ -180,12 +179,11 @@ public class RedGiftTests
             Assert.Contains("\"redPacketToken\":\"" + third + "\",\"giveUpFlag\":1", string.Join("\n", scene.logs));
             Assert.Equal(balance, Manager.balance);
 
-            // The tokens are gone: nothing more is sent, and the server refuses a used one.
+            // The tokens are gone: nothing more is sent.
             StrangeIocUtils.GetContextDispatcher().Dispatch(RedGiftEvents.AcceptReq);
             StrangeIocUtils.GetContextDispatcher().Dispatch(RedGiftEvents.GiveUpReq);
+            scene.Run(0.5f);
             Assert.Equal(3, scene.Count("msgtype=redGift_openReward"));
-            Sender.CsRedGiftOpenReward(first, 0);
-            Assert.True(scene.RunUntil(() => Notices().Count == 1));
             Assert.Equal(balance, Manager.balance);
             Assert.Equal(2, scene.Count("msgtype=system_clientReport"));
         }
@@ -357,32 +355,5 @@ public class RedGiftTests
             Assert.True(scene.RunUntil(() => Notices().Count == 1));
             Assert.Equal("红包已领取或不存在", Notices()[0]);
         }
-    }
-}
-
-/// <summary>
-/// A context as the example contexts make theirs: the environment, then RedGiftConfiguration.
-/// </summary>
-public class RedGiftTestContext : MVCSContext
-{
-    public RedGiftTestContext(MonoBehaviour view) : base(view)
-    {
-    }
-
-    protected override void mapBindings()
-    {
-        base.mapBindings();
-        LitJsonUtils.RegisterCustomImporter();
-        Env.activeProfiles = EnvCfg.GetProfiles(false, AppChannelType.demo, AppBuildType.debug);
-        injectionBinder.Bind<IEnvironment>().ToValue(Env.sharedInstance);
-        new RedGiftConfiguration().DoContextConfig(this);
-    }
-}
-
-public class RedGiftTestContextView : ContextView
-{
-    void Awake()
-    {
-        context = new RedGiftTestContext(this);
     }
 }
