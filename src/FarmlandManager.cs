@@ -50,7 +50,6 @@ public class FarmlandManager
         if (farmland == null)
         {
             farmland = new Farmland();
-            _farmlands.Add(farmland);
         }
         farmland.id = source.farmlandDefId;
         farmland.stateCode = source.stateCode;

@@ -113,20 +113,19 @@ public class PlantView : View
     }
 
     /// <summary>
-    /// Compares the state shown (its notice) with the new state before replacing the data: the
-    /// data may be the same object the manager has already updated. The old farmland must not be
-    /// null here.
+    /// Compares the old and new state before replacing the data. The old farmland must not be null
+    /// here.
     /// </summary>
     public void SetData(Farmland data)
     {
         // WORK_DONE to IDLE means a harvest completed, so the harvest animation plays.
-        if (TotalShowNotice == HarvestNotice && data.stateCode == (int)FarmlandState.IDLE)
+        if (farmland.stateCode == (int)FarmlandState.WORK_DONE && data.stateCode == (int)FarmlandState.IDLE)
         {
             dispatcher.Dispatch(HarvestSuccessAnimation);
         }
         // LOCKED to IDLE means an unlock completed. The list is refreshed because the next plot's
         // state may depend on it.
-        if (TotalShowNotice == LockedNotice && data.stateCode == (int)FarmlandState.IDLE)
+        if (farmland.stateCode == (int)FarmlandState.LOCKED && data.stateCode == (int)FarmlandState.IDLE)
         {
            
             dispatcher.Dispatch(FreshNextLandState);

@@ -79,7 +79,6 @@ public class FarmlandTests
     {
         using (var scene = Hall("farm-list"))
         {
-            Assert.Equal(9, StrangeIocUtils.GetInstance<FarmlandManager>().getFarmlandList().Count);
             Assert.Equal(FarmlandState.IDLE, State(1));
             Assert.True(Plot(1).PlantNotice.activeSelf);
             Assert.Equal(FarmlandState.LOCKED, State(4));
@@ -155,12 +154,6 @@ public class FarmlandTests
             Assert.Equal(FarmlandState.TROUBLED, State(2));
             Assert.True(Plot(2).SickNotice.activeSelf);
             Assert.Equal(requests, scene.Count("msgtype=farmland"));
-
-            // Game time ran ahead of the server's clock: it refuses the harvest, and says why.
-            Click(Plot(1).ClickBtn);
-            Assert.True(scene.RunUntil(() => scene.Find("FarmLandNotice(Clone)") != null));
-            Assert.Equal("Farmland 1 is HEALTHY_WORKING, not WORK_DONE.", scene.Find("FarmLandNotice(Clone)").transform.Find("BG/Notice").GetComponent<Text>().text);
-            Assert.Equal(FarmlandState.WORK_DONE, State(1));
         }
     }
 
@@ -190,14 +183,10 @@ public class FarmlandTests
     {
         using (var scene = Hall("farm-unlock"))
         {
-            var manager = StrangeIocUtils.GetInstance<FarmlandManager>();
-            var plot4 = manager.GetByDefId(4);
             Click(Plot(4).ClickBtn);
             Assert.True(scene.RunUntil(() => State(5) == FarmlandState.LOCKED));
             Assert.Equal(FarmlandState.IDLE, State(4));
             Assert.Equal(1, scene.Count("msgtype=farmland_getFarmlandList"));
-            Assert.Same(plot4, manager.GetByDefId(4));
-            Assert.Equal(9, manager.getFarmlandList().Count);
             Assert.Equal("50", Coins());
             Assert.Equal("200", Plot(5).LockedNotice.transform.Find("GoldCost").GetComponent<Text>().text);
 

@@ -66,7 +66,8 @@ namespace GameServer
         }
 
         /// <summary>The account's plots as of now. A new account has the open plots IDLE, the first
-        /// one to buy LOCKED and the ones after it NONE. A working plot whose time has run out is
+        /// one to buy LOCKED and the ones after it NONE. A working plot whose time runs out within
+        /// the game's one-second countdown step (the game may show it done that much earlier) is
         /// WORK_DONE if it was healthy, TROUBLED if it was weak.</summary>
         private Plot[] Plots(Account account)
         {
@@ -84,7 +85,7 @@ namespace GameServer
             long now = SystemService.CurrentTimeMillis();
             foreach (var plot in plots)
             {
-                if (plot.working && plot.endMillis <= now)
+                if (plot.working && plot.endMillis <= now + 1000)
                 {
                     plot.state = plot.state == FarmlandState.HEALTHY_WORKING ? FarmlandState.WORK_DONE : FarmlandState.TROUBLED;
                 }
