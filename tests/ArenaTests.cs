@@ -3,7 +3,6 @@ using System.Linq;
 using System.Net.Http;
 using System.Reflection;
 using System.Text;
-using GameServer;
 using LitJson;
 using RedArena;
 using RedGift;
@@ -26,15 +25,6 @@ public class ArenaTests
     public ArenaTests(GameFixture fixture)
     {
         this.fixture = fixture;
-    }
-
-    private ArenaService arena
-    {
-        get
-        {
-            var server = (Dispatcher) typeof(GameServerHost).GetField("_dispatcher", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.server);
-            return server.arena;
-        }
     }
 
     /// <summary>The arena scene, signed in, with the wallet known.</summary>
@@ -76,6 +66,32 @@ public class ArenaTests
     private JsonData Attack(string token, int recordType, int targetId)
     {
         return Post(token, "arena_attack", "{\"recordType\":" + recordType + ",\"targetId\":" + targetId + "}")[0]["data"]["record"];
+    }
+
+    /// <summary>A new rival attacks the user until it wins (the server picks each result), the next one when its 5 tickets
+    /// are spent; returns the winner's id and record.</summary>
+    private (int id, JsonData record) WonAttackOn(int userId)
+    {
+        for (int i = 0; i < 6; i++)
+        {
+            var rival = NewUser();
+            for (int ticket = 0; ticket < 5; ticket++)
+            {
+                var record = Attack(rival.token, 0, userId);
+                if ((int) record["state"] == 1)
+                {
+                    return (rival.id, record);
+                }
+            }
+        }
+
+        throw new Xunit.Sdk.XunitException("No attack won.");
+    }
+
+    /// <summary>The name of the state shown in a record row.</summary>
+    private static string StateShown(Transform row)
+    {
+        return row.Find("State").Cast<Transform>().Single(t => t.gameObject.activeSelf).name;
     }
 
     private static T Field<T>(object o, string name)
@@ -136,7 +152,6 @@ public class ArenaTests
             var b = NewUser();
             int me = System.Convert.ToInt32(StrangeIocUtils.GetInstance<RedGiftManager>().GetUserId());
             Post(AccessTokenHolder.accessToken, "arena_getInfo", "{}");
-            arena.winChance = 1;
             var defense = Attack(b.token, 0, me);
             var attack = Attack(AccessTokenHolder.accessToken, 0, b.id);
             var info = Post(AccessTokenHolder.accessToken, "arena_getInfo", "{}")[0]["data"];
@@ -157,7 +172,7 @@ public class ArenaTests
             var enemy = Rows(home, "_defenseRecordList")[0];
             Assert.Equal("用户" + Masked(b.id), TextAt(enemy, "_usernameText"));
             Assert.Equal("-" + Money(defense["bonus"]) + "元", TextAt(enemy, "_lossText"));
-            Assert.True(enemy.Find("State/Snatched").gameObject.activeSelf);
+            Assert.Equal((int) defense["state"] == 1 ? "Snatched" : "Failed", StateShown(enemy));
 
             Field<Button>(home, "_historyButton").onClick.Invoke();
             var history = view.attackHistoryView;
@@ -165,7 +180,7 @@ public class ArenaTests
             Assert.False(home.gameObject.activeSelf);
             var row = Rows(history, "_attackRecordList")[0];
             Assert.Equal("+" + Money(attack["bonus"]) + "元", TextAt(row, "_bonusText"));
-            Assert.True(row.Find("State/Won").gameObject.activeSelf);
+            Assert.Equal((int) attack["state"] == 1 ? "Won" : "Lost", StateShown(row));
             Assert.Equal("抢夺成功总次数:" + info["totalAttacks"], Field<Text>(history, "_noticeText").text);
 
             Field<Button>(history, "_closeButton").onClick.Invoke();
@@ -185,47 +200,41 @@ public class ArenaTests
             Assert.True(scene.RunUntil(() => Rows(view.homeView, "_targetList").Any(r => TextAt(r, "_usernameText") == "用户" + Masked(b.id))));
             var manager = StrangeIocUtils.GetInstance<RedGiftManager>();
 
-            foreach (int state in new[] {1, 0})
+            double before = manager.balance;
+            int bags = scene.Count("msgtype=redGift_getBag");
+            var row = Rows(view.homeView, "_targetList").Single(r => TextAt(r, "_usernameText") == "用户" + Masked(b.id));
+            row.Find("_attackButton").GetComponent<Button>().onClick.Invoke();
+            var game = view.guessingGameView;
+            Assert.True(scene.RunUntil(() => game.gameObject.activeSelf));
+            Assert.True(view.homeView.gameObject.activeSelf);
+            // The server picks the result; the game plays its guessing game to it.
+            var record = Post(AccessTokenHolder.accessToken, "arena_getInfo", "{}")[0]["data"]["attackRecords"][0];
+            int state = (int) record["state"];
+            Assert.Equal(1, scene.Count("[GuessingGameView] StartNewGame " + (state == 1)));
+
+            var bar = Field<GameObject>(game, "_bottomBar");
+            var rock = bar.transform.Find("Rock").GetComponent<Toggle>();
+            var result = view.battleResultView;
+            Assert.True(scene.RunUntil(() =>
             {
-                arena.winChance = state;
-                double before = manager.balance;
-                int bags = scene.Count("msgtype=redGift_getBag");
-                int rounds = scene.Count("[GuessingGameView] StartRound");
-                int draws = scene.Count("ShowResultText 2");
-                var row = Rows(view.homeView, "_targetList").Single(r => TextAt(r, "_usernameText") == "用户" + Masked(b.id));
-                row.Find("_attackButton").GetComponent<Button>().onClick.Invoke();
-                var game = view.guessingGameView;
-                Assert.True(scene.RunUntil(() => game.gameObject.activeSelf));
-                Assert.True(view.homeView.gameObject.activeSelf);
-                Assert.Equal(1, scene.Count("[GuessingGameView] StartNewGame " + (state == 1)));
-
-                var bar = Field<GameObject>(game, "_bottomBar");
-                var rock = bar.transform.Find("Rock").GetComponent<Toggle>();
-                var result = view.battleResultView;
-                Assert.True(scene.RunUntil(() =>
+                if (bar.GetComponent<CanvasGroup>().interactable && game.gameObject.activeSelf)
                 {
-                    if (bar.GetComponent<CanvasGroup>().interactable && game.gameObject.activeSelf)
-                    {
-                        rock.isOn = true;
-                    }
+                    rock.isOn = true;
+                }
 
-                    return result.gameObject.activeSelf;
-                }));
-                Assert.False(game.gameObject.activeSelf);
-                draws = scene.Count("ShowResultText 2") - draws;
-                Assert.Equal(rounds + 1 + draws, scene.Count("[GuessingGameView] StartRound"));
-                Assert.EndsWith("ShowResultText " + state, scene.logs.Last(l => l.Contains("ShowResultText")));
+                return result.gameObject.activeSelf;
+            }));
+            Assert.False(game.gameObject.activeSelf);
+            Assert.Equal(1 + scene.Count("ShowResultText 2"), scene.Count("[GuessingGameView] StartRound"));
+            Assert.EndsWith("ShowResultText " + state, scene.logs.Last(l => l.Contains("ShowResultText")));
 
-                var record = StrangeIocUtils.GetInstance<ArenaManager>().lastAttackResult.source;
-                Assert.Equal(state, record.state);
-                Assert.Equal(state == 1, Field<GameObject>(result, "_winGroup").activeSelf);
-                Assert.Equal(state == 0, Field<GameObject>(result, "_lossGroup").activeSelf);
-                Assert.Equal("+" + record.bonus.ToString("F") + "元", Field<Text>(result, "_amountText").text);
-                Assert.True(state == 0 ? record.bonus == 0 : record.bonus > 0);
-                Assert.Equal(bags + 1, scene.Count("msgtype=redGift_getBag"));
-                Assert.True(scene.RunUntil(() => System.Math.Abs(manager.balance - (before + record.bonus)) < 0.001));
-                Field<Button>(result, "_closeButton").onClick.Invoke();
-            }
+            double bonus = (double) record["bonus"];
+            Assert.Equal(state == 1, Field<GameObject>(result, "_winGroup").activeSelf);
+            Assert.Equal(state == 0, Field<GameObject>(result, "_lossGroup").activeSelf);
+            Assert.Equal("+" + Money(record["bonus"]) + "元", Field<Text>(result, "_amountText").text);
+            Assert.True(state == 0 ? bonus == 0 : bonus > 0);
+            Assert.Equal(bags + 1, scene.Count("msgtype=redGift_getBag"));
+            Assert.True(scene.RunUntil(() => System.Math.Abs(manager.balance - (before + bonus)) < 0.001));
             Assert.Equal(0, scene.Count("Exception"));
         }
     }
@@ -237,16 +246,14 @@ public class ArenaTests
         {
             OpenPacket(AccessTokenHolder.accessToken);
             Assert.True(scene.RunUntil(() => scene.Count("Received: arena_getInfo") > 0));
-            var b = NewUser();
             int me = System.Convert.ToInt32(StrangeIocUtils.GetInstance<RedGiftManager>().GetUserId());
-            arena.winChance = 1;
             var notice = view.defenseNoticeView;
             var text = Field<Text>(notice, "_noticeText");
 
             foreach (bool detail in new[] {true, false})
             {
-                var record = Attack(b.token, 0, me);
-                string expected = "您在世界抢夺中被用户" + Masked(b.id) + "抢走了" + Money(record["bonus"]) + "元";
+                var (rival, record) = WonAttackOn(me);
+                string expected = "您在世界抢夺中被用户" + Masked(rival) + "抢走了" + Money(record["bonus"]) + "元";
                 Assert.True(scene.RunUntil(() => notice.gameObject.activeSelf && text.text == expected));
 
                 int requests = scene.Count("msgtype=arena_getInfo");

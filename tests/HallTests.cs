@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
-using GameServer;
+using System.Net.Http;
 using LitJson;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
@@ -40,6 +39,15 @@ public class HallTests
         return () => count;
     }
 
+    /// <summary>Posts a request body to the server stand-in with the game's own access token; returns the reply.</summary>
+    private string Post(string body)
+    {
+        using (var http = new HttpClient())
+        {
+            return http.PostAsync(fixture.url + "?accessToken=" + AccessTokenHolder.accessToken, new StringContent(body)).Result.Content.ReadAsStringAsync().Result;
+        }
+    }
+
     private static List<Transform> Shown(Transform list)
     {
         return list.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.localScale == Vector3.one).ToList();
@@ -55,11 +63,11 @@ public class HallTests
     {
         using (var scene = Hall("warehouse", out var hall))
         {
-            var server = (Dispatcher) typeof(GameServerHost).GetField("_dispatcher", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(fixture.server);
-            int userId = StrangeIocUtils.GetInstance<PlayerManager>().player.id;
-            server.backpack.Add(userId, 3, 7);
-            server.backpack.Add(userId, 1, 2);
-            server.backpack.Add(userId, 1, -2);
+            // The crops come as a player's do: plots 1 and 3 planted, sped up and harvested (plot 3 twice),
+            // sent with the game's own access token.
+            var steps = new[] {("plant", 1), ("plant", 3), ("speedUpAll", 0), ("harvest", 1), ("harvest", 3), ("plant", 3), ("speedUpAll", 0), ("harvest", 3)};
+            string body = "[" + string.Join(",", steps.Select(s => "{\"type\":\"farmland_" + s.Item1 + "\",\"data\":{\"farmlandDefId\":" + s.Item2 + ",\"priceType\":2001}}")) + "]";
+            Assert.DoesNotContain("system_error", Post(body));
             List<WareHouseItem> items = null;
             StrangeIocUtils.GetContextDispatcher().AddListener(FarmEventType.WareHouseGetBagSuccess, (IEvent e) => items = (List<WareHouseItem>) e.data);
 
@@ -72,9 +80,9 @@ public class HallTests
             Assert.Equal(new[] {1, 3}, items.Select(i => i.id));
             Assert.Equal(new[] {"小麦", "茄子"}, items.Select(i => i.propDef.name));
             Assert.Equal("TinyFarm/Sprite/茄子", items[1].spritePath);
-            var row = Assert.Single(panel.ItemList.Cast<Transform>().Where(t => t.gameObject.activeSelf));
-            Assert.Equal("7", TextAt(row, "Count"));
-            Assert.Equal("茄子", row.GetComponent<Image>().sprite.name);
+            var rows = panel.ItemList.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
+            Assert.Equal(new[] {"1", "2"}, rows.Select(r => TextAt(r, "Count")));
+            Assert.Equal(new[] {"小麦", "茄子"}, rows.Select(r => r.GetComponent<Image>().sprite.name));
         }
     }
 

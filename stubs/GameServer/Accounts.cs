@@ -11,8 +11,6 @@ namespace GameServer
     {
         public int userId;
         public string accessToken;
-        public string providerId;
-        public string providerUserId;
 
         public string nickname;
         public string imageUrl = "";
@@ -32,7 +30,7 @@ namespace GameServer
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(MessageTypes.account_signInSocial, false, SignInSocial);
+            dispatcher.On(FarmMessageType.account_signInSocial, false, SignInSocial);
         }
 
         public Account ByToken(string accessToken)
@@ -49,7 +47,7 @@ namespace GameServer
             string providerUserId = Json.Str(data, "providerUserId");
             if (string.IsNullOrEmpty(providerId) || string.IsNullOrEmpty(providerUserId))
             {
-                request.Error("BAD_REQUEST", "providerId and providerUserId are required.", MessageTypes.account_signInSocial);
+                request.Error("BAD_REQUEST", "providerId and providerUserId are required.", FarmMessageType.account_signInSocial);
                 return;
             }
 
@@ -60,9 +58,7 @@ namespace GameServer
                 account = new Account
                 {
                     userId = _nextUserId++,
-                    accessToken = Guid.NewGuid().ToString("N"),
-                    providerId = providerId,
-                    providerUserId = providerUserId
+                    accessToken = Guid.NewGuid().ToString("N")
                 };
                 account.nickname = "farmer" + account.userId;
                 _byProviderUser[key] = account;
@@ -75,7 +71,7 @@ namespace GameServer
             var reply = Json.Object();
             reply["accessToken"] = account.accessToken;
             reply["userId"] = account.userId;
-            request.Reply(MessageTypes.account_signInSocial, reply);
+            request.Reply(FarmMessageType.account_signInSocial, reply);
         }
     }
 }

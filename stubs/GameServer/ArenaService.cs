@@ -6,21 +6,19 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using LitJson;
+using RedArena;
 
 namespace GameServer
 {
     public class ArenaService
     {
-        public const string arena_getInfo = "arena_getInfo";
-        public const string arena_attack = "arena_attack";
-
         private const int MaxTickets = 5;
         private const long TicketMillis = 30 * 60 * 1000;
         private const int MaxTargets = 10;
         private const double SnatchRate = 0.1;
 
         /// <summary>The chance that an attack wins, 0 to 1.</summary>
-        public double winChance = 0.5;
+        private const double WinChance = 0.5;
 
         /// <summary>One attack as one side keeps it: the other side, the amount and the result (0 loss, 1 win).</summary>
         private class Record
@@ -55,8 +53,8 @@ namespace GameServer
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(arena_getInfo, true, GetInfo);
-            dispatcher.On(arena_attack, true, Attack);
+            dispatcher.On(ArenaConfiguration.arena_getInfo, true, GetInfo);
+            dispatcher.On(ArenaConfiguration.arena_attack, true, Attack);
         }
 
         /// <summary>The account's member, made on first use, with the tickets due given back.</summary>
@@ -80,7 +78,7 @@ namespace GameServer
 
         private double Balance(int userId)
         {
-            return _redGift.Add(userId, 0);
+            return _redGift.WalletOf(userId).balance;
         }
 
         private double Snatch(double balance)
@@ -131,7 +129,7 @@ namespace GameServer
             reply["targets"] = targets;
             reply["defenseRecords"] = defenseRecords;
             reply["attackRecords"] = attackRecords;
-            request.Reply(arena_getInfo, reply);
+            request.Reply(ArenaConfiguration.arena_getInfo, reply);
         }
 
         /// <summary>data: {recordType, targetId}: 0 and a member's user id, or 1 and one of the account's
@@ -149,13 +147,13 @@ namespace GameServer
 
             if (targetId == me.userId || !_members.ContainsKey(targetId))
             {
-                request.Error("BAD_REQUEST", "No such target.", arena_attack);
+                request.Error("BAD_REQUEST", "No such target.", ArenaConfiguration.arena_attack);
                 return;
             }
 
             if (me.tickets == 0)
             {
-                request.Error("no_ticket", "挑战券不足", arena_attack);
+                request.Error("no_ticket", "挑战券不足", ArenaConfiguration.arena_attack);
                 return;
             }
 
@@ -165,10 +163,12 @@ namespace GameServer
             }
 
             me.tickets--;
-            int state = _random.NextDouble() < winChance ? 1 : 0;
+            int state = _random.NextDouble() < WinChance ? 1 : 0;
             double amount = state == 1 ? Snatch(Balance(targetId)) : 0;
-            _redGift.Add(targetId, -amount);
-            _redGift.Add(me.userId, amount);
+            var loser = _redGift.WalletOf(targetId);
+            loser.balance = Math.Round(loser.balance - amount, 2);
+            var winner = _redGift.WalletOf(me.userId);
+            winner.balance = Math.Round(winner.balance + amount, 2);
             me.totalAttacks += state;
 
             var attack = new Record {id = _nextRecordId++, userId = targetId, amount = amount, state = state};
@@ -177,7 +177,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["record"] = Row(attack.id, targetId, amount, 0, state);
-            request.Reply(arena_attack, reply);
+            request.Reply(ArenaConfiguration.arena_attack, reply);
             GetInfo(request, data);
         }
     }

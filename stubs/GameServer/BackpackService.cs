@@ -1,5 +1,4 @@
-// Game server stand-in: the backpack. Each account keeps its props by prop def id; an entry once
-// held stays listed, with number 0 when all of it is gone.
+// Game server stand-in: the backpack. Each account keeps its props by prop def id; harvests add to it.
 using System.Collections.Generic;
 using LitJson;
 
@@ -7,13 +6,11 @@ namespace GameServer
 {
     public class BackpackService
     {
-        public const string backpack_getItemList = "backpack_getItemList";
-
         private readonly Dictionary<int, SortedDictionary<int, int>> _items = new Dictionary<int, SortedDictionary<int, int>>();
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(backpack_getItemList, true, GetItemList);
+            dispatcher.On(FarmMessageType.wareHouse_getBag, true, GetItemList);
         }
 
         /// <summary>The account's props by prop def id; a new account's backpack is empty.</summary>
@@ -29,15 +26,13 @@ namespace GameServer
             return items;
         }
 
-        /// <summary>Adds number (negative takes away, never below 0) of a prop to the account's backpack
-        /// and returns how many it holds now.</summary>
-        public int Add(int userId, int propDefId, int number)
+        /// <summary>Adds number of a prop to the account's backpack.</summary>
+        public void Add(int userId, int propDefId, int number)
         {
             var items = Items(userId);
             int held;
             items.TryGetValue(propDefId, out held);
-            items[propDefId] = System.Math.Max(0, held + number);
-            return items[propDefId];
+            items[propDefId] = held + number;
         }
 
         /// <summary>data: {}; reply: {items: [{propDefId, number}]} in prop def id order.</summary>
@@ -54,7 +49,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["items"] = items;
-            request.Reply(backpack_getItemList, reply);
+            request.Reply(FarmMessageType.wareHouse_getBag, reply);
         }
     }
 }

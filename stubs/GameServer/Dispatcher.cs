@@ -29,7 +29,7 @@ namespace GameServer
             data["code"] = code;
             data["message"] = message;
             data["rawMessage"] = rawMessage;
-            Reply(MessageTypes.system_error, data);
+            Reply(FarmMessageType.system_error, data);
         }
 
         public string ToJson()
@@ -50,23 +50,19 @@ namespace GameServer
 
         public Accounts accounts { get; } = new Accounts();
 
-        public BackpackService backpack { get; } = new BackpackService();
-
-        public ArenaService arena { get; }
-
         public Dispatcher()
         {
             accounts.Register(this);
             var system = new SystemService();
             system.Register(this);
             new UserService().Register(this);
+            var backpack = new BackpackService();
             backpack.Register(this);
             new FarmlandService(system, backpack).Register(this);
             var redGift = new RedGiftService();
             redGift.Register(this);
             new SocialService().Register(this);
-            arena = new ArenaService(redGift);
-            arena.Register(this);
+            new ArenaService(redGift).Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)

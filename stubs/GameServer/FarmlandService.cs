@@ -54,15 +54,14 @@ namespace GameServer
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(MessageTypes.farmland_getFarmlandList, true, GetFarmlandList);
-            dispatcher.After(MessageTypes.user_enterGame, GetFarmlandList);
-            dispatcher.On(MessageTypes.farmland_plant, true, Plant);
-            dispatcher.On(MessageTypes.farmland_unlock, true, Unlock);
-            dispatcher.On(MessageTypes.farmland_speedUp, true, SpeedUp);
-            dispatcher.On(MessageTypes.farmland_speedUpAll, true, SpeedUpAll);
-            dispatcher.On(MessageTypes.farmland_harvest, true, Harvest);
-            dispatcher.On(MessageTypes.farmland_repair, true, Repair);
-            dispatcher.On(MessageTypes.farmland_getSpeedUp, true, GetSpeedUp);
+            dispatcher.On(FarmMessageType.farmland_getFarmlandList, true, GetFarmlandList);
+            dispatcher.After(FarmMessageType.user_enterGame, GetFarmlandList);
+            dispatcher.On(FarmMessageType.farmland_plant, true, Plant);
+            dispatcher.On(FarmMessageType.farmland_unlock, true, Unlock);
+            dispatcher.On(FarmMessageType.farmland_speedUp, true, SpeedUp);
+            dispatcher.On(FarmMessageType.farmland_speedUpAll, true, SpeedUpAll);
+            dispatcher.On(FarmMessageType.farmland_harvest, true, Harvest);
+            dispatcher.On(FarmMessageType.farmland_govern, true, Repair);
         }
 
         /// <summary>The account's plots as of now. A new account has the open plots IDLE, the first
@@ -146,7 +145,7 @@ namespace GameServer
             properties.Add(property);
             var reply = Json.Object();
             reply["properties"] = properties;
-            request.Reply(MessageTypes.user_notifyPropertyUpdated, reply);
+            request.Reply(FarmMessageType.user_notifyPropertyUpdated, reply);
         }
 
         /// <summary>reply: {farmlandList: [PsFarmland]}, every plot.</summary>
@@ -160,7 +159,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["farmlandList"] = list;
-            request.Reply(MessageTypes.farmland_getFarmlandList, reply);
+            request.Reply(FarmMessageType.farmland_getFarmlandList, reply);
         }
 
         /// <summary>data: {farmlandDefId, priceType}. An IDLE plot starts working: 2001 pays the plant
@@ -168,7 +167,7 @@ namespace GameServer
         /// def id grows weak; every other planting grows healthy.</summary>
         private void Plant(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_plant, FarmlandState.IDLE);
+            var plot = Find(request, data, FarmMessageType.farmland_plant, FarmlandState.IDLE);
             if (plot == null)
             {
                 return;
@@ -180,20 +179,20 @@ namespace GameServer
             {
                 if (account.coin < plot.plantPrice)
                 {
-                    request.Error("NOT_ENOUGH_COIN", "Planting costs " + plot.plantPrice + " coins; there are " + account.coin + ".", MessageTypes.farmland_plant);
+                    request.Error("NOT_ENOUGH_COIN", "Planting costs " + plot.plantPrice + " coins; there are " + account.coin + ".", FarmMessageType.farmland_plant);
                     return;
                 }
                 account.coin -= plot.plantPrice;
             }
             else if (priceType != RewardVideoAd.ToString())
             {
-                request.Error("BAD_REQUEST", "Unknown price type " + priceType + ".", MessageTypes.farmland_plant);
+                request.Error("BAD_REQUEST", "Unknown price type " + priceType + ".", FarmMessageType.farmland_plant);
                 return;
             }
 
             plot.state = priceType == Coin.ToString() && plot.defId % 2 == 0 ? FarmlandState.WEAK_WORKING : FarmlandState.HEALTHY_WORKING;
             plot.endMillis = SystemService.CurrentTimeMillis() + plot.workDuration * 1000L;
-            ReplyPlot(request, MessageTypes.farmland_plant, plot);
+            ReplyPlot(request, FarmMessageType.farmland_plant, plot);
             if (priceType == Coin.ToString())
             {
                 NotifyProperty(request, Coin, account.coin);
@@ -204,7 +203,7 @@ namespace GameServer
         /// the next plot, if NONE, becomes the one to buy (LOCKED).</summary>
         private void Unlock(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_unlock, FarmlandState.LOCKED);
+            var plot = Find(request, data, FarmMessageType.farmland_unlock, FarmlandState.LOCKED);
             if (plot == null)
             {
                 return;
@@ -213,7 +212,7 @@ namespace GameServer
             var account = request.account;
             if (account.coin < plot.unlockPrice)
             {
-                request.Error("NOT_ENOUGH_COIN", "Unlocking costs " + plot.unlockPrice + " coins; there are " + account.coin + ".", MessageTypes.farmland_unlock);
+                request.Error("NOT_ENOUGH_COIN", "Unlocking costs " + plot.unlockPrice + " coins; there are " + account.coin + ".", FarmMessageType.farmland_unlock);
                 return;
             }
 
@@ -224,7 +223,7 @@ namespace GameServer
             {
                 plots[plot.defId].state = FarmlandState.LOCKED;
             }
-            ReplyPlot(request, MessageTypes.farmland_unlock, plot);
+            ReplyPlot(request, FarmMessageType.farmland_unlock, plot);
             NotifyProperty(request, Coin, account.coin);
         }
 
@@ -232,7 +231,7 @@ namespace GameServer
         /// plot: 2002 uses one energy, 3001 (after a rewarded ad) one of the single speed-ups left.</summary>
         private void SpeedUp(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_speedUp, FarmlandState.HEALTHY_WORKING, FarmlandState.WEAK_WORKING);
+            var plot = Find(request, data, FarmMessageType.farmland_speedUp, FarmlandState.HEALTHY_WORKING, FarmlandState.WEAK_WORKING);
             if (plot == null)
             {
                 return;
@@ -243,12 +242,12 @@ namespace GameServer
             bool energy = priceType == Energy.ToString();
             if (!energy && priceType != RewardVideoAd.ToString())
             {
-                request.Error("BAD_REQUEST", "Unknown price type " + priceType + ".", MessageTypes.farmland_speedUp);
+                request.Error("BAD_REQUEST", "Unknown price type " + priceType + ".", FarmMessageType.farmland_speedUp);
                 return;
             }
             if ((energy ? account.energy : account.remainingSingleTimes) < 1)
             {
-                request.Error("NO_USES_LEFT", energy ? "No energy left." : "No single speed-ups left.", MessageTypes.farmland_speedUp);
+                request.Error("NO_USES_LEFT", energy ? "No energy left." : "No single speed-ups left.", FarmMessageType.farmland_speedUp);
                 return;
             }
 
@@ -262,14 +261,14 @@ namespace GameServer
             }
             plot.endMillis -= SingleSpeedUpTime * 1000L;
             Plots(account);
-            ReplyPlot(request, MessageTypes.farmland_speedUp, plot);
+            ReplyPlot(request, FarmMessageType.farmland_speedUp, plot);
             if (energy)
             {
                 NotifyProperty(request, Energy, account.energy);
             }
             else
             {
-                request.Reply(MessageTypes.farmland_getSpeedUp, UserService.SpeedUpInfo(account));
+                request.Reply(FarmMessageType.farmland_getSpeedUp, UserService.SpeedUpInfo(account));
             }
         }
 
@@ -280,7 +279,7 @@ namespace GameServer
             var account = request.account;
             if (account.remainingAllTimes < 1)
             {
-                request.Error("NO_USES_LEFT", "No global speed-ups left.", MessageTypes.farmland_speedUpAll);
+                request.Error("NO_USES_LEFT", "No global speed-ups left.", FarmMessageType.farmland_speedUpAll);
                 return;
             }
 
@@ -304,15 +303,15 @@ namespace GameServer
             }
             var reply = Json.Object();
             reply["farmlandList"] = list;
-            request.Reply(MessageTypes.farmland_speedUpAll, reply);
-            request.Reply(MessageTypes.farmland_getSpeedUp, UserService.SpeedUpInfo(account));
+            request.Reply(FarmMessageType.farmland_speedUpAll, reply);
+            request.Reply(FarmMessageType.farmland_getSpeedUp, UserService.SpeedUpInfo(account));
         }
 
         /// <summary>data: {farmlandDefId}. A WORK_DONE plot gives its harvest coins and one of its crop (the prop
         /// with the plot's def id) into the backpack, and turns IDLE.</summary>
         private void Harvest(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_harvest, FarmlandState.WORK_DONE);
+            var plot = Find(request, data, FarmMessageType.farmland_harvest, FarmlandState.WORK_DONE);
             if (plot == null)
             {
                 return;
@@ -321,27 +320,21 @@ namespace GameServer
             request.account.coin += plot.harvestCoin;
             _backpack.Add(request.account.userId, plot.defId, 1);
             plot.state = FarmlandState.IDLE;
-            ReplyPlot(request, MessageTypes.farmland_harvest, plot);
+            ReplyPlot(request, FarmMessageType.farmland_harvest, plot);
             NotifyProperty(request, Coin, request.account.coin);
         }
 
         /// <summary>data: {farmlandDefId}. A TROUBLED plot is saved: its crop is WORK_DONE.</summary>
         private void Repair(Request request, JsonData data)
         {
-            var plot = Find(request, data, MessageTypes.farmland_repair, FarmlandState.TROUBLED);
+            var plot = Find(request, data, FarmMessageType.farmland_govern, FarmlandState.TROUBLED);
             if (plot == null)
             {
                 return;
             }
 
             plot.state = FarmlandState.WORK_DONE;
-            ReplyPlot(request, MessageTypes.farmland_repair, plot);
-        }
-
-        /// <summary>reply: {speedUpInfo: {remainingSingleTimes, remainingAllTimes}}.</summary>
-        private void GetSpeedUp(Request request, JsonData data)
-        {
-            request.Reply(MessageTypes.farmland_getSpeedUp, UserService.SpeedUpInfo(request.account));
+            ReplyPlot(request, FarmMessageType.farmland_govern, plot);
         }
     }
 }

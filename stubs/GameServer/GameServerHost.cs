@@ -17,8 +17,6 @@ namespace GameServer
         private HttpListener _listener;
         private Thread _thread;
 
-        public string Url { get; private set; }
-
         /// <summary>Starts serving on the port (0 = a free one) and returns the service URL.</summary>
         public string Start(int port)
         {
@@ -33,12 +31,11 @@ namespace GameServer
             _listener = new HttpListener();
             _listener.Prefixes.Add(string.Format("http://127.0.0.1:{0}/", port));
             _listener.Start();
-            Url = string.Format("http://127.0.0.1:{0}{1}", port, ServicePath);
 
             // One thread answers the requests in turn, so the in-memory state needs no locks.
             _thread = new Thread(Serve) {IsBackground = true, Name = "GameServer"};
             _thread.Start(_listener);
-            return Url;
+            return string.Format("http://127.0.0.1:{0}{1}", port, ServicePath);
         }
 
         public void Stop()

@@ -10,12 +10,6 @@ namespace GameServer
 {
     public class RedGiftService
     {
-        public const string redGift_getBag = "redGift_getBag";
-        public const string redGift_getQuestState = "redGift_getQuestState";
-        public const string redGift_openReward = "redGift_openReward";
-        public const string redGift_exchange = "redGift_exchange";
-        public const string redGift_getExchangeHistory = "redGift_getExchangeHistory";
-
         /// <summary>The client's balance_not_enough text, shown as the refusal's notice.</summary>
         public const string BalanceNotEnough = "余额不足";
 
@@ -23,7 +17,7 @@ namespace GameServer
         private const double NewbieAmount = 0.3;
         private static readonly double[] OptionAmounts = {1, 5, 10};
 
-        private class Wallet
+        public class Wallet
         {
             public double balance;
             public bool newbieCashed;
@@ -40,28 +34,15 @@ namespace GameServer
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(redGift_getBag, true, GetBag);
-            dispatcher.On(redGift_getQuestState, true, GetQuestState);
-            dispatcher.On(redGift_openReward, true, OpenReward);
-            dispatcher.On(redGift_exchange, true, Exchange);
-            dispatcher.On(redGift_getExchangeHistory, true, GetExchangeHistory);
+            dispatcher.On(MessageCfg.redGift_getBag, true, GetBag);
+            dispatcher.On(MessageCfg.redGift_getQuestState, true, GetQuestState);
+            dispatcher.On(MessageCfg.redGift_openReward, true, OpenReward);
+            dispatcher.On(MessageCfg.redGift_exchange, true, Exchange);
+            dispatcher.On(MessageCfg.redGift_getExchangeHistory, true, GetExchangeHistory);
         }
 
-        private Wallet WalletOf(Account account)
-        {
-            Wallet wallet;
-            if (!_wallets.TryGetValue(account.userId, out wallet))
-            {
-                wallet = new Wallet();
-                _wallets[account.userId] = wallet;
-            }
-
-            return wallet;
-        }
-
-        /// <summary>Adds amount (negative takes away) to the user's balance, rounded to cents, and returns
-        /// the balance now; the arena pays its bonuses through it.</summary>
-        public double Add(int userId, double amount)
+        /// <summary>The user's wallet, made on first use; the arena pays its bonuses through it.</summary>
+        public Wallet WalletOf(int userId)
         {
             Wallet wallet;
             if (!_wallets.TryGetValue(userId, out wallet))
@@ -70,8 +51,7 @@ namespace GameServer
                 _wallets[userId] = wallet;
             }
 
-            wallet.balance = Math.Round(wallet.balance + amount, 2);
-            return wallet.balance;
+            return wallet;
         }
 
         /// <summary>{balance, withdrawalRecordFlag, minWithdrawalAmount, moreXWithdrawalAmount, withdrawalOpts: [{amount, type}]}</summary>
@@ -109,14 +89,14 @@ namespace GameServer
         private void GetBag(Request request, JsonData data)
         {
             var reply = Json.Object();
-            reply["wallet"] = WalletJson(WalletOf(request.account));
-            request.Reply(redGift_getBag, reply);
+            reply["wallet"] = WalletJson(WalletOf(request.account.userId));
+            request.Reply(MessageCfg.redGift_getBag, reply);
         }
 
         /// <summary>data: {redPacketType, redPacketParam}; reply: {stateCode 0, redPacketType, redPacketToken}, a new token each time.</summary>
         private void GetQuestState(Request request, JsonData data)
         {
-            var wallet = WalletOf(request.account);
+            var wallet = WalletOf(request.account.userId);
             string token = Guid.NewGuid().ToString("N");
             // The first packet of a wallet pays the newcomer's cash-out; later ones 0.01 to 0.20.
             wallet.packets[token] = wallet.packetsOpened == 0 && wallet.packets.Count == 0
@@ -127,19 +107,19 @@ namespace GameServer
             reply["stateCode"] = 0;
             reply["redPacketType"] = (int) Number(data, "redPacketType");
             reply["redPacketToken"] = token;
-            request.Reply(redGift_getQuestState, reply);
+            request.Reply(MessageCfg.redGift_getQuestState, reply);
         }
 
         /// <summary>data: {redPacketToken, giveUpFlag}; reply: {resultCode 0, redPacketAmount, wallet, giveUpFlag}.
         /// A token opens once; an unknown or used one is refused.</summary>
         private void OpenReward(Request request, JsonData data)
         {
-            var wallet = WalletOf(request.account);
+            var wallet = WalletOf(request.account.userId);
             string token = Json.Str(data, "redPacketToken");
             double amount;
             if (token == null || !wallet.packets.TryGetValue(token, out amount))
             {
-                request.Error("INVALID_RED_PACKET", "红包已领取或不存在", redGift_openReward);
+                request.Error("INVALID_RED_PACKET", "红包已领取或不存在", MessageCfg.redGift_openReward);
                 return;
             }
 
@@ -158,25 +138,25 @@ namespace GameServer
             reply["redPacketAmount"] = amount;
             reply["wallet"] = WalletJson(wallet);
             reply["giveUpFlag"] = giveUpFlag;
-            request.Reply(redGift_openReward, reply);
+            request.Reply(MessageCfg.redGift_openReward, reply);
         }
 
         /// <summary>data: {amount, alipayAccount, realName, mobilePhone}; reply: {withdrawalOrder, wallet}.
         /// The amount must be one on offer and within the balance.</summary>
         private void Exchange(Request request, JsonData data)
         {
-            var wallet = WalletOf(request.account);
+            var wallet = WalletOf(request.account.userId);
             double amount = Number(data, "amount");
             bool newbie = !wallet.newbieCashed && amount == NewbieAmount;
             if (!newbie && Array.IndexOf(OptionAmounts, amount) < 0)
             {
-                request.Error("BAD_REQUEST", "No cash-out of " + amount + " is on offer.", redGift_exchange);
+                request.Error("BAD_REQUEST", "No cash-out of " + amount + " is on offer.", MessageCfg.redGift_exchange);
                 return;
             }
 
             if (wallet.balance < amount)
             {
-                request.Error("balance_not_enough", BalanceNotEnough, redGift_exchange);
+                request.Error("balance_not_enough", BalanceNotEnough, MessageCfg.redGift_exchange);
                 return;
             }
 
@@ -198,21 +178,21 @@ namespace GameServer
             var reply = Json.Object();
             reply["withdrawalOrder"] = order;
             reply["wallet"] = WalletJson(wallet);
-            request.Reply(redGift_exchange, reply);
+            request.Reply(MessageCfg.redGift_exchange, reply);
         }
 
         /// <summary>reply: {orders}, newest first.</summary>
         private void GetExchangeHistory(Request request, JsonData data)
         {
             var orders = Json.Array();
-            foreach (var order in WalletOf(request.account).orders)
+            foreach (var order in WalletOf(request.account.userId).orders)
             {
                 orders.Add(order);
             }
 
             var reply = Json.Object();
             reply["orders"] = orders;
-            request.Reply(redGift_getExchangeHistory, reply);
+            request.Reply(MessageCfg.redGift_getExchangeHistory, reply);
         }
 
         /// <summary>A number field, 0 when absent.</summary>

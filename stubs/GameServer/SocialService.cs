@@ -7,17 +7,14 @@ namespace GameServer
 {
     public class SocialService
     {
-        public const string account_connectSocial = "account_connectSocial";
-        public const string account_getSocialConnections = "account_getSocialConnections";
-
         /// <summary>userId -> providerId -> {providerId, providerUserId, displayName, imageUrl}.</summary>
         private readonly Dictionary<int, SortedDictionary<string, JsonData>> _connections =
             new Dictionary<int, SortedDictionary<string, JsonData>>();
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(account_connectSocial, true, ConnectSocial);
-            dispatcher.On(account_getSocialConnections, true, GetSocialConnections);
+            dispatcher.On(FarmMessageType.account_connectSocial, true, ConnectSocial);
+            dispatcher.On(FarmMessageType.account_getSocialConnections, true, GetSocialConnections);
         }
 
         /// <summary>data: {providerId, providerUserId, accessToken, refreshToken, unionId, nickname, imageUrl};
@@ -29,7 +26,7 @@ namespace GameServer
             if (string.IsNullOrEmpty(providerId) || string.IsNullOrEmpty(providerUserId)
                 || string.IsNullOrEmpty(Json.Str(data, "accessToken")))
             {
-                request.Error("BAD_REQUEST", "providerId, providerUserId and accessToken are required.", account_connectSocial);
+                request.Error("BAD_REQUEST", "providerId, providerUserId and accessToken are required.", FarmMessageType.account_connectSocial);
                 return;
             }
 
@@ -42,7 +39,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["resultCode"] = 0;
-            request.Reply(account_connectSocial, reply);
+            request.Reply(FarmMessageType.account_connectSocial, reply);
         }
 
         /// <summary>reply: {connections: [{providerId, providerUserId, displayName, imageUrl}]}.</summary>
@@ -56,7 +53,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["connections"] = list;
-            request.Reply(account_getSocialConnections, reply);
+            request.Reply(FarmMessageType.account_getSocialConnections, reply);
         }
 
         private SortedDictionary<string, JsonData> ConnectionsOf(int userId)

@@ -15,9 +15,9 @@ namespace GameServer
 
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(MessageTypes.system_keepAlive, true, KeepAlive);
-            dispatcher.On(MessageTypes.system_getGpvGameOptions, false, GetGpvGameOptions);
-            dispatcher.On(MessageTypes.system_clientReport, false, ClientReport);
+            dispatcher.On(FarmMessageType.system_keepAlive, true, KeepAlive);
+            dispatcher.On(FarmMessageType.system_getGpvGameOptions, false, GetGpvGameOptions);
+            dispatcher.On(MessageCfg.system_clientReport, false, ClientReport);
         }
 
         public static long CurrentTimeMillis()
@@ -33,7 +33,7 @@ namespace GameServer
             var reply = Json.Object();
             reply["clientTimeMillis"] = Json.Str(data, "clientTimeMillis");
             reply["serverTime"] = now.ToString();
-            request.Reply(MessageTypes.system_keepAlive, reply);
+            request.Reply(FarmMessageType.system_keepAlive, reply);
         }
 
         /// <summary>data: {gameId, runtimePlatform, versionName}; reply: {items: [{optionId, value1, value2}]}.</summary>
@@ -51,7 +51,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["items"] = items;
-            request.Reply(MessageTypes.system_getGpvGameOptions, reply);
+            request.Reply(FarmMessageType.system_getGpvGameOptions, reply);
         }
 
         private static readonly string[] ReportFields = {"key", "value", "value2", "value3", "value4", "value5"};
@@ -65,7 +65,7 @@ namespace GameServer
                 reply[field] = Json.Str(data, field);
             }
 
-            request.Reply(MessageTypes.system_clientReport, reply);
+            request.Reply(MessageCfg.system_clientReport, reply);
         }
     }
 }

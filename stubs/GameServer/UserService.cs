@@ -7,16 +7,16 @@ namespace GameServer
     {
         public void Register(Dispatcher dispatcher)
         {
-            dispatcher.On(MessageTypes.user_enterGame, true, EnterGame);
-            dispatcher.On(MessageTypes.user_getUserInfo, true, GetUserInfo);
+            dispatcher.On(FarmMessageType.user_enterGame, true, EnterGame);
+            dispatcher.On(FarmMessageType.user_getUserInfo, true, GetUserInfo);
         }
 
         /// <summary>Replies user_enterGame {}, then user_getUserInfo and farmland_getSpeedUp.</summary>
         private void EnterGame(Request request, JsonData data)
         {
-            request.Reply(MessageTypes.user_enterGame, Json.Object());
+            request.Reply(FarmMessageType.user_enterGame, Json.Object());
             GetUserInfo(request, data);
-            request.Reply(MessageTypes.farmland_getSpeedUp, SpeedUpInfo(request.account));
+            request.Reply(FarmMessageType.farmland_getSpeedUp, SpeedUpInfo(request.account));
         }
 
         /// <summary>reply: {userInfo: {id, nickname, imageUrl, coin, energy}}.</summary>
@@ -32,7 +32,7 @@ namespace GameServer
 
             var reply = Json.Object();
             reply["userInfo"] = userInfo;
-            request.Reply(MessageTypes.user_getUserInfo, reply);
+            request.Reply(FarmMessageType.user_getUserInfo, reply);
         }
 
         /// <summary>{speedUpInfo: {remainingSingleTimes, remainingAllTimes}}, the farmland_getSpeedUp reply.</summary>
