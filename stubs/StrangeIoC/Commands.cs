@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using strange.extensions.command.api;
 using strange.extensions.context.api;
 using strange.extensions.dispatcher.eventdispatcher.api;
-using strange.extensions.injector.api;
 using strange.extensions.injector.impl;
 
 namespace strange.extensions.command.api
@@ -27,28 +26,16 @@ namespace strange.extensions.command.impl
 {
     public class Command
     {
-        [Inject]
-        public IInjectionBinder injectionBinder { get; set; }
-
-        [Inject]
-        public ICommandBinder commandBinder { get; set; }
-
-        internal bool retained;
-
         public virtual void Execute()
         {
         }
 
-        /// <summary>Keeps the command held by its binder after Execute, until Release.</summary>
+        /// <summary>
+        /// Nothing to do here: no command is pooled or released, and one stays alive as long as
+        /// something (a listener, a callback) refers to it.
+        /// </summary>
         public void Retain()
         {
-            retained = true;
-        }
-
-        public void Release()
-        {
-            retained = false;
-            ((CommandBinder)commandBinder).Forget(this);
         }
     }
 
@@ -83,7 +70,6 @@ namespace strange.extensions.command.impl
     {
         private readonly InjectionBinder _injectionBinder;
         private readonly Dictionary<object, CommandBinding> _bindings = new Dictionary<object, CommandBinding>();
-        private readonly List<Command> _retained = new List<Command>();
 
         public CommandBinder(InjectionBinder injectionBinder)
         {
@@ -123,16 +109,7 @@ namespace strange.extensions.command.impl
                 }
                 _injectionBinder.Inject(command);
                 command.Execute();
-                if (command.retained && !_retained.Contains(command))
-                {
-                    _retained.Add(command);
-                }
             }
-        }
-
-        internal void Forget(Command command)
-        {
-            _retained.Remove(command);
         }
     }
 }

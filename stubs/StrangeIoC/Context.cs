@@ -117,9 +117,6 @@ namespace strange.extensions.context.impl
 
         private void addCoreBindings()
         {
-            _injectionBinder.Bind<IInjectionBinder>().ToValue(_injectionBinder);
-            _injectionBinder.Bind<ICommandBinder>().ToValue(_commandBinder);
-            _injectionBinder.Bind<IMediationBinder>().ToValue(_mediationBinder);
             _injectionBinder.Bind<IEventDispatcher>().ToValue(_dispatcher).ToName(ContextKeys.CONTEXT_DISPATCHER);
             _injectionBinder.Bind<GameObject>().ToValue(contextView).ToName(ContextKeys.CONTEXT_VIEW);
             // An unnamed IEventDispatcher is a new local one, e.g. between a view and its mediator.
@@ -149,7 +146,6 @@ namespace strange.extensions.context.impl
             {
                 if (view != null)
                 {
-                    view.context = this;
                     _mediationBinder.Mediate(view);
                 }
             }
@@ -163,7 +159,6 @@ namespace strange.extensions.context.impl
                 _viewsWithoutContext.Add(view);
                 return;
             }
-            view.context = context;
             if (!context._viewsReady)
             {
                 context._pendingViews.Add(view);
@@ -172,12 +167,6 @@ namespace strange.extensions.context.impl
             {
                 context._mediationBinder.Mediate(view);
             }
-        }
-
-        internal void RemoveView(View view)
-        {
-            _pendingViews.Remove(view);
-            _mediationBinder.Unmediate(view);
         }
     }
 }

@@ -21,7 +21,6 @@ namespace strange.extensions.dispatcher.eventdispatcher.api
     public interface IEvent
     {
         object type { get; set; }
-        object target { get; set; }
         object data { get; set; }
     }
 
@@ -38,15 +37,13 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 {
     public class TmEvent : IEvent
     {
-        public TmEvent(object type, object target, object data)
+        public TmEvent(object type, object data)
         {
             this.type = type;
-            this.target = target;
             this.data = data;
         }
 
         public object type { get; set; }
-        public object target { get; set; }
         public object data { get; set; }
     }
 
@@ -74,7 +71,7 @@ namespace strange.extensions.dispatcher.eventdispatcher.impl
 
         public void Dispatch(object eventType, object data)
         {
-            IEvent evt = data as IEvent ?? new TmEvent(eventType, this, data);
+            IEvent evt = data as IEvent ?? new TmEvent(eventType, data);
             if (commandBinder != null)
             {
                 commandBinder.ReactTo(eventType, evt);

@@ -41,8 +41,6 @@ namespace strange.extensions.mediation.impl
     public class View : MonoBehaviour
     {
         private bool _registered;
-        /// <summary>The context that has (or will) mediate this view; set by the context.</summary>
-        internal MVCSContext context;
 
         protected virtual void Awake()
         {
@@ -52,14 +50,6 @@ namespace strange.extensions.mediation.impl
         protected virtual void Start()
         {
             RegisterWithContext();
-        }
-
-        protected virtual void OnDestroy()
-        {
-            if (context != null)
-            {
-                context.RemoveView(this);
-            }
         }
 
         private void RegisterWithContext()
@@ -78,11 +68,6 @@ namespace strange.extensions.mediation.impl
     {
         /// <summary>Called once the mediator is injected.</summary>
         public virtual void OnRegister()
-        {
-        }
-
-        /// <summary>Called when its view is destroyed.</summary>
-        public virtual void OnRemove()
         {
         }
     }
@@ -108,7 +93,6 @@ namespace strange.extensions.mediation.impl
     {
         private readonly InjectionBinder _injectionBinder;
         private readonly Dictionary<Type, MediationBinding> _bindings = new Dictionary<Type, MediationBinding>();
-        private readonly Dictionary<View, List<Mediator>> _mediators = new Dictionary<View, List<Mediator>>(ReferenceEqualityComparer.Instance);
 
         public MediationBinder(InjectionBinder injectionBinder)
         {
@@ -139,27 +123,11 @@ namespace strange.extensions.mediation.impl
             {
                 return;
             }
-            var mediators = new List<Mediator>();
-            _mediators[view] = mediators;
             foreach (Type type in binding.mediators)
             {
                 var mediator = (Mediator)view.gameObject.AddComponent(type);
                 _injectionBinder.Inject(mediator, view);
-                mediators.Add(mediator);
                 mediator.OnRegister();
-            }
-        }
-
-        internal void Unmediate(View view)
-        {
-            List<Mediator> mediators;
-            if (_mediators.TryGetValue(view, out mediators))
-            {
-                _mediators.Remove(view);
-                foreach (Mediator mediator in mediators)
-                {
-                    mediator.OnRemove();
-                }
             }
         }
     }

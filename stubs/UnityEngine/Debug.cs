@@ -3,7 +3,7 @@ using System;
 
 namespace UnityEngine
 {
-    public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
+    public enum LogType { Error, Warning, Log, Exception }
 
     public class UnityException : Exception
     {
@@ -36,7 +36,8 @@ namespace UnityEngine
         }
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13, LinuxEditor = 16 }
+    /// <summary>The platforms the game checks for, and LinuxPlayer, the one this stand-in runs as.</summary>
+    public enum RuntimePlatform { IPhonePlayer, Android, LinuxPlayer }
 
     public static class Application
     {

@@ -1,7 +1,6 @@
 // Part of the Unity engine stand-in: the frame loop, object lifecycle and test hooks (what the engine itself runs).
 using System;
 using System.Collections;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
@@ -20,8 +19,7 @@ namespace UnityEngine
         static readonly List<GameObject> s_Roots = new List<GameObject>();
         static readonly List<MonoBehaviour> s_Behaviours = new List<MonoBehaviour>();
         static readonly List<Coroutine> s_Coroutines = new List<Coroutine>();
-        static readonly List<KeyValuePair<Object, double>> s_PendingDestroy = new List<KeyValuePair<Object, double>>();
-        internal static readonly ConcurrentQueue<AsyncOperation> s_PendingOperations = new ConcurrentQueue<AsyncOperation>();
+        static readonly List<Object> s_PendingDestroy = new List<Object>();
         static readonly Dictionary<(Type, string), MethodInfo> s_Methods = new Dictionary<(Type, string), MethodInfo>();
         static readonly HashSet<KeyCode> s_PressedKeys = new HashSet<KeyCode>();
         internal static readonly HashSet<KeyCode> s_KeysDown = new HashSet<KeyCode>();
@@ -57,7 +55,6 @@ namespace UnityEngine
             s_KeysDown.Clear();
             lock (s_PressedKeys) { s_KeysDown.UnionWith(s_PressedKeys); s_PressedKeys.Clear(); }
             ProcessDestroys();
-            while (s_PendingOperations.TryDequeue(out AsyncOperation op)) Guard(op.FireCompleted);
 
             foreach (MonoBehaviour mb in s_Behaviours.ToArray())
                 if (!mb.m_Started && InScene(mb) && mb.isActiveAndEnabled && mb.m_Awoken)
@@ -87,7 +84,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in s_Objects.ToArray()) if (!go.m_Destroyed && go.m_Transform.m_Parent == null) DestroyNow(go);
             s_Objects.Clear(); s_Roots.Clear(); s_Behaviours.Clear(); s_Coroutines.Clear(); s_PendingDestroy.Clear();
-            while (s_PendingOperations.TryDequeue(out _)) { }
             lock (s_PressedKeys) s_PressedKeys.Clear();
             s_KeysDown.Clear();
             Time.s_Time = 0; Time.s_DeltaTime = 0f;
@@ -97,11 +93,6 @@ namespace UnityEngine
         }
 
         static bool InScene(MonoBehaviour mb) { return !mb.m_Destroyed && mb.m_GameObject != null && mb.m_GameObject.m_InScene; }
-
-        internal static void Guard(Action a)
-        {
-            try { a(); } catch (Exception e) { Debug.LogException(e); }
-        }
 
         // ---- registry ----
         internal static void Register(GameObject go)
@@ -234,16 +225,13 @@ namespace UnityEngine
         }
 
         // ---- destruction ----
-        internal static void ScheduleDestroy(Object obj, float t)
-        {
-            s_PendingDestroy.Add(new KeyValuePair<Object, double>(obj, Time.s_Time + t));
-        }
+        internal static void ScheduleDestroy(Object obj) { s_PendingDestroy.Add(obj); }
         static void ProcessDestroys()
         {
             if (s_PendingDestroy.Count == 0) return;
-            List<KeyValuePair<Object, double>> due = s_PendingDestroy.FindAll(p => p.Value <= Time.s_Time);
-            s_PendingDestroy.RemoveAll(p => p.Value <= Time.s_Time);
-            foreach (KeyValuePair<Object, double> p in due) if (p.Key) DestroyNow(p.Key);
+            Object[] due = s_PendingDestroy.ToArray();
+            s_PendingDestroy.Clear();
+            foreach (Object o in due) if (o) DestroyNow(o);
         }
         internal static void DestroyNow(Object obj)
         {
@@ -337,7 +325,7 @@ namespace UnityEngine
         // ---- coroutines ----
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
-            Coroutine c = new Coroutine { m_Owner = owner, m_Routine = routine };
+            Coroutine c = new Coroutine { m_Owner = owner };
             c.m_Stack.Push(routine);
             owner.m_Coroutines.Add(c);
             s_Coroutines.Add(c);

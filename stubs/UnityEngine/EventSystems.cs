@@ -3,28 +3,23 @@ namespace UnityEngine.EventSystems
 {
     public interface IEventSystemHandler { }
     public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
-    public interface ISelectHandler : IEventSystemHandler { void OnSelect(BaseEventData eventData); }
-    public interface IDeselectHandler : IEventSystemHandler { void OnDeselect(BaseEventData eventData); }
+    // Nothing is selected here, so no select or deselect events are sent.
+    public interface ISelectHandler : IEventSystemHandler { }
+    public interface IDeselectHandler : IEventSystemHandler { }
 
     public class UIBehaviour : MonoBehaviour
     {
         protected virtual void Awake() { }
         protected virtual void OnEnable() { }
-        protected virtual void Start() { }
         protected virtual void OnDisable() { }
-        protected virtual void OnDestroy() { }
         public virtual bool IsActive() { return isActiveAndEnabled; }
     }
 
-    public class BaseEventData
-    {
-        public BaseEventData(EventSystem eventSystem) { this.eventSystem = eventSystem; }
-        public EventSystem eventSystem { get; }
-    }
+    public class BaseEventData { }
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
-        public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
+        public enum InputButton { Left }
+        public PointerEventData(EventSystem eventSystem) { }
         public GameObject pointerPress { get; set; }
         public InputButton button { get; set; }
     }

@@ -12,7 +12,6 @@ namespace UnityEngine.Events
     {
         readonly List<Delegate> m_Listeners = new List<Delegate>();
         protected void AddDelegate(Delegate d) { if (d != null) m_Listeners.Add(d); }
-        protected void RemoveDelegate(Delegate d) { int i = m_Listeners.LastIndexOf(d); if (i >= 0) m_Listeners.RemoveAt(i); }
         public void RemoveAllListeners() { m_Listeners.Clear(); }
         /// <summary>Calls each listener in the order added; one that throws is logged and the rest still run.</summary>
         protected void InvokeAll(Action<Delegate> call)
@@ -29,7 +28,6 @@ namespace UnityEngine.Events
     public class UnityEvent : UnityEventBase
     {
         public void AddListener(UnityAction call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction call) { RemoveDelegate(call); }
         public void Invoke() { InvokeAll(d => ((UnityAction)d)()); }
     }
 
@@ -37,7 +35,6 @@ namespace UnityEngine.Events
     public class UnityEvent<T0> : UnityEventBase
     {
         public void AddListener(UnityAction<T0> call) { AddDelegate(call); }
-        public void RemoveListener(UnityAction<T0> call) { RemoveDelegate(call); }
         public void Invoke(T0 arg0) { InvokeAll(d => ((UnityAction<T0>)d)(arg0)); }
     }
 }

@@ -12,14 +12,9 @@ namespace UnityEngine
         internal bool m_InScene;          // false for Resources templates (not part of the live scene)
         internal bool m_Placeholder;      // stands for missing art: creates what is asked of it
         internal int m_PlaceholderDepth;
-        string m_Tag = "Untagged";
+        internal string m_Tag = "Untagged";
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name) : this(name, true, false) { }
-        public GameObject(string name, params Type[] components) : this(name)
-        {
-            foreach (Type t in components) AddComponent(t);
-        }
         internal GameObject(string name, bool inScene, bool rect = false)
         {
             this.name = name;
@@ -42,7 +37,6 @@ namespace UnityEngine
                 return p == null || p.m_GameObject.activeInHierarchy;
             }
         }
-        public string tag { get { return m_Tag; } set { m_Tag = value; } }
 
         public void SetActive(bool value)
         {
@@ -65,12 +59,6 @@ namespace UnityEngine
         }
         public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> list = new List<Component>();
-            foreach (Component c in m_Components) if (type.IsInstanceOfType(c) && !c.m_Destroyed) list.Add(c);
-            return list.ToArray();
-        }
         public T[] GetComponents<T>()
         {
             List<T> list = new List<T>();

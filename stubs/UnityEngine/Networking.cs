@@ -13,7 +13,6 @@ namespace UnityEngine.Networking
         public byte[] data { get { return m_Data; } }
         public string text { get { return m_Data == null ? "" : Encoding.UTF8.GetString(m_Data); } }
     }
-    public sealed class DownloadHandlerBuffer : DownloadHandler { }
 
     public class UploadHandler
     {
@@ -26,16 +25,11 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data) { m_Data = data; }
     }
 
-    public sealed class UnityWebRequestAsyncOperation : AsyncOperation
-    {
-        public UnityWebRequest webRequest { get; internal set; }
-    }
-
     public class UnityWebRequest
     {
         static readonly HttpClient s_Client = new HttpClient();
         volatile bool m_Done;
-        UnityWebRequestAsyncOperation m_Operation;
+        AsyncOperation m_Operation;
 
         public UnityWebRequest(string url, string method, DownloadHandler downloadHandler, UploadHandler uploadHandler)
         { this.url = url; this.method = method; this.downloadHandler = downloadHandler; this.uploadHandler = uploadHandler; }
@@ -49,18 +43,18 @@ namespace UnityEngine.Networking
         public string error { get; private set; }
         public bool isHttpError { get; private set; }
 
-        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandlerBuffer(), null); }
+        public static UnityWebRequest Get(string uri) { return new UnityWebRequest(uri, "GET", new DownloadHandler(), null); }
         public static UnityWebRequest Put(string uri, byte[] bodyData)
         {
-            return new UnityWebRequest(uri, "PUT", new DownloadHandlerBuffer(), new UploadHandlerRaw(bodyData) { contentType = "application/octet-stream" });
+            return new UnityWebRequest(uri, "PUT", new DownloadHandler(), new UploadHandlerRaw(bodyData) { contentType = "application/octet-stream" });
         }
 
         [Obsolete("Use SendWebRequest")]
         public AsyncOperation Send() { return SendWebRequest(); }
-        public UnityWebRequestAsyncOperation SendWebRequest()
+        public AsyncOperation SendWebRequest()
         {
             if (m_Operation != null) throw new InvalidOperationException("UnityWebRequest has already been sent; its method cannot be called twice");
-            m_Operation = new UnityWebRequestAsyncOperation { webRequest = this };
+            m_Operation = new AsyncOperation();
             Task.Run(Run);
             return m_Operation;
         }
@@ -114,7 +108,6 @@ namespace UnityEngine
         public override bool keepWaiting { get { return !m_Request.isDone; } }
         public string error { get { return m_Request.isDone ? m_Request.error : null; } }
         public byte[] bytes { get { return m_Request.downloadHandler.data ?? new byte[0]; } }
-        public string text { get { return m_Request.isDone ? m_Request.downloadHandler.text : ""; } }
         public Texture2D texture
         {
             get

@@ -4,7 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSaveInEditor = 4, NotEditable = 8, DontSaveInBuild = 16, DontUnloadUnusedAsset = 32, DontSave = 52, HideAndDontSave = 61 }
+    /// <summary>Nothing is saved here, so hiding and not saving is hiding.</summary>
+    public enum HideFlags { None, HideInHierarchy, HideAndDontSave = HideInHierarchy }
 
     public class Object
     {
@@ -38,18 +39,15 @@ namespace UnityEngine
 
         internal Object ShallowCopy() { Object copy = (Object)MemberwiseClone(); copy.m_InstanceId = s_NextId++; return copy; }
 
-        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null, false); }
-        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent, false); }
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace) { return Cloner.Instantiate(original, parent, instantiateInWorldSpace); }
+        public static Object Instantiate(Object original) { return Cloner.Instantiate(original, null); }
+        public static Object Instantiate(Object original, Transform parent) { return Cloner.Instantiate(original, parent); }
         public static T Instantiate<T>(T original) where T : Object { return (T)Instantiate((Object)original); }
         public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Instantiate((Object)original, parent); }
-        public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object { return (T)Instantiate((Object)original, parent, worldPositionStays); }
 
-        public static void Destroy(Object obj) { Destroy(obj, 0f); }
-        public static void Destroy(Object obj, float t)
+        public static void Destroy(Object obj)
         {
             if (!IsAlive(obj)) return;
-            EngineHost.ScheduleDestroy(obj, t);
+            EngineHost.ScheduleDestroy(obj);
         }
         /// <summary>There is only the one scene, never unloaded.</summary>
         public static void DontDestroyOnLoad(Object target) { }

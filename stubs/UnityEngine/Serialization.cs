@@ -100,7 +100,7 @@ namespace UnityEngine
 
     internal static class Cloner
     {
-        internal static Object Instantiate(Object original, Transform parent, bool worldPositionStays)
+        internal static Object Instantiate(Object original, Transform parent)
         {
             if (!original) throw new ArgumentException("The Object you want to instantiate is null.");
             GameObject srcGo = original as GameObject ?? (original as Component)?.m_GameObject;
@@ -115,24 +115,14 @@ namespace UnityEngine
             root.name = srcGo.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> p in map)
                 if (p.Key is Component c && !(c is Transform)) SerializedState.CopyFields(c, p.Value, map, 0);
-            Transform rt = root.m_Transform;
-            if (parent != null && worldPositionStays)
-            {
-                Transform st = srcGo.m_Transform;
-                Vector3 wp = st.position, ws = st.lossyScale, ps = parent.lossyScale; Quaternion wr = st.rotation;
-                rt.m_LocalPosition = parent.InverseTransformPoint(wp);
-                rt.m_LocalRotation = Quaternion.Inverse(parent.rotation) * wr;
-                rt.m_LocalScale = new Vector3(ws.x / ps.x, ws.y / ps.y, ws.z / ps.z);
-                EngineHost.AttachToScene(root, parent);
-            }
-            else EngineHost.AttachToScene(root, parent);
+            EngineHost.AttachToScene(root, parent);
             return map[original];
         }
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<Object, Object> map)
         {
             GameObject go = new GameObject(src.name, false, src.m_Transform is RectTransform);
-            go.m_ActiveSelf = src.m_ActiveSelf; go.tag = src.tag;
+            go.m_ActiveSelf = src.m_ActiveSelf; go.m_Tag = src.m_Tag;
             go.m_Placeholder = src.m_Placeholder; go.m_PlaceholderDepth = src.m_PlaceholderDepth;
             Transform st = src.m_Transform, t = go.m_Transform;
             t.m_LocalPosition = st.m_LocalPosition; t.m_LocalRotation = st.m_LocalRotation; t.m_LocalScale = st.m_LocalScale;

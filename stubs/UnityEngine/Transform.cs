@@ -75,7 +75,7 @@ namespace UnityEngine
         public Vector3 localPosition { get { return m_LocalPosition; } set { m_LocalPosition = value; } }
         public Quaternion localRotation { get { return m_LocalRotation; } set { m_LocalRotation = value; } }
         public Vector3 localScale { get { return m_LocalScale; } set { m_LocalScale = value; } }
-        public Vector3 localEulerAngles { get { return m_LocalRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
+        public Vector3 localEulerAngles { set { localRotation = Quaternion.Euler(value); } }
 
         public Quaternion rotation
         {
@@ -102,13 +102,12 @@ namespace UnityEngine
 
     public sealed class RectTransform : Transform
     {
-        public enum Edge { Left = 0, Right = 1, Top = 2, Bottom = 3 }
+        public enum Edge { Left, Top }
 
         internal Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f), m_AnchorMax = new Vector2(0.5f, 0.5f), m_SizeDelta = new Vector2(100, 100), m_Pivot = new Vector2(0.5f, 0.5f);
 
         public Vector2 anchorMin { get { return m_AnchorMin; } set { m_AnchorMin = value; } }
         public Vector2 anchorMax { get { return m_AnchorMax; } set { m_AnchorMax = value; } }
-        public Vector2 pivot { get { return m_Pivot; } set { m_Pivot = value; } }
         public Vector2 sizeDelta { get { return m_SizeDelta; } set { m_SizeDelta = value; } }
         public Vector3 anchoredPosition3D { get { return m_LocalPosition; } set { localPosition = value; } }
         public Vector2 anchoredPosition
@@ -128,8 +127,9 @@ namespace UnityEngine
         }
         public void SetInsetAndSizeFromParentEdge(Edge edge, float inset, float size)
         {
-            int axis = edge == Edge.Top || edge == Edge.Bottom ? 1 : 0;
-            bool end = edge == Edge.Top || edge == Edge.Right;
+            // Left insets from the start of x, Top from the end of y.
+            int axis = edge == Edge.Top ? 1 : 0;
+            bool end = edge == Edge.Top;
             float a = end ? 1 : 0;
             Vector2 min = m_AnchorMin, max = m_AnchorMax, sd = m_SizeDelta, ap = anchoredPosition;
             min[axis] = a; max[axis] = a; sd[axis] = size;

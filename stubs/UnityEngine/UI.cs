@@ -14,11 +14,10 @@ namespace UnityEngine
     public sealed class CanvasGroup : Behaviour
     {
         [SerializeField] float m_Alpha = 1f;
-        [SerializeField] bool m_Interactable = true, m_BlocksRaycasts = true, m_IgnoreParentGroups;
+        [SerializeField] bool m_Interactable = true, m_BlocksRaycasts = true;
         public float alpha { get { return m_Alpha; } set { m_Alpha = Mathf.Clamp01(value); } }
         public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
         public bool blocksRaycasts { get { return m_BlocksRaycasts; } set { m_BlocksRaycasts = value; } }
-        public bool ignoreParentGroups { get { return m_IgnoreParentGroups; } set { m_IgnoreParentGroups = value; } }
     }
 
     /// <summary>No rendering: screen and world coordinates are the same.</summary>
@@ -76,14 +75,11 @@ namespace UnityEngine
 
 namespace UnityEngine.UI
 {
-    public enum CanvasUpdate { Prelayout = 0, Layout = 1, PostLayout = 2, PreRender = 3, LatePreRender = 4, MaxUpdateValue = 5 }
+    public enum CanvasUpdate { }
 
     public interface ICanvasElement
     {
-        void Rebuild(CanvasUpdate executing);
         Transform transform { get; }
-        void LayoutComplete();
-        void GraphicUpdateComplete();
     }
 
     public class CanvasScaler : UIBehaviour { }
@@ -96,9 +92,7 @@ namespace UnityEngine.UI
         public virtual void SetNativeSize() { }
     }
 
-    public abstract class MaskableGraphic : Graphic { }
-
-    public class Image : MaskableGraphic
+    public class Image : Graphic
     {
         [SerializeField] Sprite m_Sprite;
         [SerializeField] float m_FillAmount = 1f;
@@ -106,7 +100,7 @@ namespace UnityEngine.UI
         public float fillAmount { get { return m_FillAmount; } set { m_FillAmount = Mathf.Clamp01(value); } }
     }
 
-    public class Text : MaskableGraphic
+    public class Text : Graphic
     {
         [SerializeField] protected string m_Text = "";
         public virtual string text { get { return m_Text; } set { m_Text = value ?? ""; } }
@@ -114,23 +108,15 @@ namespace UnityEngine.UI
 
     public class Selectable : UIBehaviour
     {
-        [SerializeField] bool m_Interactable = true;
         [SerializeField] Graphic m_TargetGraphic;
-        public bool interactable { get { return m_Interactable; } set { m_Interactable = value; } }
-        public Graphic targetGraphic { get { return m_TargetGraphic; } set { m_TargetGraphic = value; } }
-        public Image image { get { return m_TargetGraphic as Image; } set { m_TargetGraphic = value; } }
+        public Image image { get { return m_TargetGraphic as Image; } }
         protected override void Awake() { if (m_TargetGraphic == null) m_TargetGraphic = GetComponent<Graphic>(); }
-        /// <summary>Whether a click would reach this control: interactable, and no enclosing CanvasGroup blocks it.</summary>
+        /// <summary>Whether a click would reach this control: no enclosing CanvasGroup blocks it.</summary>
         public virtual bool IsInteractable()
         {
-            if (!m_Interactable) return false;
             for (Transform t = transform; t != null; t = t.parent)
                 foreach (CanvasGroup g in t.GetComponents<CanvasGroup>())
-                {
-                    if (!g.enabled) continue;
-                    if (!g.interactable) return false;
-                    if (g.ignoreParentGroups) return true;
-                }
+                    if (g.enabled && !g.interactable) return false;
             return true;
         }
     }
@@ -175,8 +161,8 @@ namespace UnityEngine.UI
             m_IsOn = value;
             if (m_Group != null && m_Group.isActiveAndEnabled && IsActive())
             {
-                // In a group one toggle stays on unless the group allows none.
-                if (m_IsOn || (!m_Group.AnyTogglesOn() && !m_Group.allowSwitchOff))
+                // In a group one toggle stays on.
+                if (m_IsOn || !m_Group.AnyTogglesOn())
                 {
                     m_IsOn = true;
                     m_Group.NotifyToggleOn(this, sendCallback);
@@ -194,9 +180,7 @@ namespace UnityEngine.UI
 
     public class ToggleGroup : UIBehaviour
     {
-        [SerializeField] bool m_AllowSwitchOff;
         readonly List<Toggle> m_Toggles = new List<Toggle>();
-        public bool allowSwitchOff { get { return m_AllowSwitchOff; } set { m_AllowSwitchOff = value; } }
         public void RegisterToggle(Toggle toggle) { if (!m_Toggles.Contains(toggle)) m_Toggles.Add(toggle); }
         public void UnregisterToggle(Toggle toggle) { m_Toggles.Remove(toggle); }
         public void NotifyToggleOn(Toggle toggle, bool sendCallback = true)
@@ -212,12 +196,8 @@ namespace UnityEngine.UI
 
     public class InputField : Selectable
     {
-        [Serializable] public class OnChangeEvent : UnityEvent<string> { }
         [SerializeField] protected string m_Text = "";
-        [SerializeField] OnChangeEvent m_OnValueChanged = new OnChangeEvent();
         [SerializeField] Text m_TextComponent;
-        public bool isFocused { get; private set; }
-        public OnChangeEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
         public string text
         {
             get { return m_Text; }
@@ -227,31 +207,10 @@ namespace UnityEngine.UI
                 if (m_Text == value) return;
                 m_Text = value;
                 if (m_TextComponent != null) m_TextComponent.text = value;
-                m_OnValueChanged.Invoke(m_Text);
             }
         }
-        public void ActivateInputField() { isFocused = true; }
-        public void DeactivateInputField() { isFocused = false; }
-    }
-
-    public class Slider : Selectable
-    {
-        [Serializable] public class SliderEvent : UnityEvent<float> { }
-        [SerializeField] float m_MinValue, m_MaxValue = 1f, m_Value;
-        [SerializeField] SliderEvent m_OnValueChanged = new SliderEvent();
-        public SliderEvent onValueChanged { get { return m_OnValueChanged; } set { m_OnValueChanged = value; } }
-        public float minValue { get { return m_MinValue; } set { m_MinValue = value; this.value = m_Value; } }
-        public float maxValue { get { return m_MaxValue; } set { m_MaxValue = value; this.value = m_Value; } }
-        public float value
-        {
-            get { return m_Value; }
-            set
-            {
-                float v = Mathf.Clamp(value, Mathf.Min(m_MinValue, m_MaxValue), Mathf.Max(m_MinValue, m_MaxValue));
-                if (m_Value == v) return;
-                m_Value = v;
-                m_OnValueChanged.Invoke(v);
-            }
-        }
+        // No caret and no on-screen keyboard: focusing shows nothing.
+        public void ActivateInputField() { }
+        public void DeactivateInputField() { }
     }
 }
