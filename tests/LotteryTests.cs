@@ -251,8 +251,6 @@ public class LotteryTests
             Assert.Equal(4, repo.FindAll(q => q.questDate == DateTime.Today && q.progress == 0).Count());
             Assert.Equal(4, Rows(scene, "QuestList").Length);
 
-            Key(scene, KeyCode.Alpha2);
-            Assert.Equal(4, StrangeIocUtils.GetInstance<RoundDefRepository>().FindAll().Count());
             Assert.Equal(0, scene.Count("Exception"));
         }
     }

@@ -209,8 +209,5 @@ namespace UnityEngine.UI
                 if (m_TextComponent != null) m_TextComponent.text = value;
             }
         }
-        // No caret and no on-screen keyboard: focusing shows nothing.
-        public void ActivateInputField() { }
-        public void DeactivateInputField() { }
     }
 }

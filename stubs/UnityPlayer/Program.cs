@@ -195,9 +195,7 @@ namespace UnityPlayer
                 Console.Error.WriteLine("[player] no active input field at '" + PathOf(go.transform) + "'");
                 return;
             }
-            field.ActivateInputField();
             field.text = text;
-            field.DeactivateInputField();
         }
 
         static void Print()
