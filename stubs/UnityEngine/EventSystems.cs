@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
     {
         public enum InputButton { Left }
         public PointerEventData(EventSystem eventSystem) { }
-        public GameObject pointerPress { get; set; }
         public InputButton button { get; set; }
     }
 

@@ -174,7 +174,7 @@ namespace UnityPlayer
         {
             GameObject go = FindByPath(path);
             if (go == null) return;
-            PointerEventData data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left, pointerPress = go };
+            PointerEventData data = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
             // As the event system does: the click goes to the nearest object, upwards from the one hit, that handles clicks.
             for (Transform t = go.transform; t != null; t = t.parent)
                 if (ExecuteEvents.Execute(t.gameObject, data, ExecuteEvents.pointerClickHandler))
