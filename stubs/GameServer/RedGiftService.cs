@@ -10,9 +10,6 @@ namespace GameServer
 {
     public class RedGiftService
     {
-        /// <summary>The client's balance_not_enough text, shown as the refusal's notice.</summary>
-        public const string BalanceNotEnough = "余额不足";
-
         /// <summary>The newcomer's cash-out (type 1), offered until cashed once; the first packet pays it.</summary>
         private const double NewbieAmount = 0.3;
         private static readonly double[] OptionAmounts = {1, 5, 10};
@@ -156,7 +153,7 @@ namespace GameServer
 
             if (wallet.balance < amount)
             {
-                request.Error("balance_not_enough", BalanceNotEnough, MessageCfg.redGift_exchange);
+                request.Error("balance_not_enough", RedGift.R.strings.balance_not_enough, MessageCfg.redGift_exchange);
                 return;
             }
 
