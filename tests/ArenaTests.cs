@@ -1,8 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using System.Reflection;
-using System.Text;
 using LitJson;
 using RedArena;
 using RedGift;
@@ -39,11 +37,7 @@ public class ArenaTests
     /// <summary>Posts one message to the server stand-in and returns the replies.</summary>
     private JsonData Post(string token, string type, string data)
     {
-        using (var http = new HttpClient())
-        {
-            var body = new StringContent("[{\"type\":\"" + type + "\",\"data\":" + data + "}]", Encoding.UTF8);
-            return JsonMapper.ToObject(http.PostAsync(fixture.url + "?accessToken=" + token, body).Result.Content.ReadAsStringAsync().Result);
-        }
+        return JsonMapper.ToObject(fixture.Post(token, "[{\"type\":\"" + type + "\",\"data\":" + data + "}]"));
     }
 
     /// <summary>A new user with the newcomer's red packet (0.30) in the wallet, in the arena; returns its token and id.</summary>

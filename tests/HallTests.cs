@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using System.Net.Http;
 using LitJson;
 using strange.extensions.dispatcher.eventdispatcher.api;
 using UnityEngine;
@@ -39,15 +38,6 @@ public class HallTests
         return () => count;
     }
 
-    /// <summary>Posts a request body to the server stand-in with the game's own access token; returns the reply.</summary>
-    private string Post(string body)
-    {
-        using (var http = new HttpClient())
-        {
-            return http.PostAsync(fixture.url + "?accessToken=" + AccessTokenHolder.accessToken, new StringContent(body)).Result.Content.ReadAsStringAsync().Result;
-        }
-    }
-
     private static List<Transform> Shown(Transform list)
     {
         return list.Cast<Transform>().Where(t => t.gameObject.activeSelf && t.localScale == Vector3.one).ToList();
@@ -67,7 +57,7 @@ public class HallTests
             // sent with the game's own access token.
             var steps = new[] {("plant", 1), ("plant", 3), ("speedUpAll", 0), ("harvest", 1), ("harvest", 3), ("plant", 3), ("speedUpAll", 0), ("harvest", 3)};
             string body = "[" + string.Join(",", steps.Select(s => "{\"type\":\"farmland_" + s.Item1 + "\",\"data\":{\"farmlandDefId\":" + s.Item2 + ",\"priceType\":2001}}")) + "]";
-            Assert.DoesNotContain("system_error", Post(body));
+            Assert.DoesNotContain("system_error", fixture.Post(AccessTokenHolder.accessToken, body));
             List<WareHouseItem> items = null;
             StrangeIocUtils.GetContextDispatcher().AddListener(FarmEventType.WareHouseGetBagSuccess, (IEvent e) => items = (List<WareHouseItem>) e.data);
 

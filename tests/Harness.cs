@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Text;
 using System.Threading;
 using GameServer;
 using UnityEngine;
@@ -28,6 +30,15 @@ public sealed class GameFixture : IDisposable
         // The environment is read once per process, with the profiles of the first context that
         // reads it: the farm game's, whichever test runs first.
         Zalrevik.Env.activeProfiles = EnvCfg.GetProfiles(false, AppChannelType.demo, AppBuildType.debug);
+    }
+
+    /// <summary>Posts a request body (a JSON array of {type, data}) to the server with the access token; returns the reply.</summary>
+    public string Post(string token, string body)
+    {
+        using (var http = new HttpClient())
+        {
+            return http.PostAsync(url + "?accessToken=" + token, new StringContent(body, Encoding.UTF8)).Result.Content.ReadAsStringAsync().Result;
+        }
     }
 
     public void Dispose()
