@@ -104,23 +104,10 @@ namespace GameServer
         private void GetInfo(Request request, JsonData data)
         {
             var me = MemberOf(request.account.userId);
-            var targets = Json.Array();
-            foreach (int userId in _members.Keys.Where(id => id != me.userId).OrderByDescending(Balance).Take(MaxTargets))
-            {
-                targets.Add(Row(userId, userId, Snatch(Balance(userId)), 0, -1));
-            }
-
-            var defenseRecords = Json.Array();
-            foreach (var record in me.defenseRecords)
-            {
-                defenseRecords.Add(Row(record.id, record.userId, 0, record.amount, record.state));
-            }
-
-            var attackRecords = Json.Array();
-            foreach (var record in me.attackRecords)
-            {
-                attackRecords.Add(Row(record.id, record.userId, record.amount, 0, record.state));
-            }
+            var targets = Json.Array(_members.Keys.Where(id => id != me.userId).OrderByDescending(Balance).Take(MaxTargets)
+                .Select(userId => Row(userId, userId, Snatch(Balance(userId)), 0, -1)));
+            var defenseRecords = Json.Array(me.defenseRecords.Select(record => Row(record.id, record.userId, 0, record.amount, record.state)));
+            var attackRecords = Json.Array(me.attackRecords.Select(record => Row(record.id, record.userId, record.amount, 0, record.state)));
 
             var reply = Json.Object();
             reply["tickets"] = me.tickets;

@@ -148,6 +148,16 @@ namespace GameServer
             return data;
         }
 
+        public static JsonData Array(IEnumerable<JsonData> items)
+        {
+            var data = Array();
+            foreach (var item in items)
+            {
+                data.Add(item);
+            }
+            return data;
+        }
+
         public static JsonData Get(JsonData data, string key)
         {
             return data != null && data.IsObject && data.ContainsKey(key) ? data[key] : null;

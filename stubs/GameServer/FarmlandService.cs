@@ -2,6 +2,7 @@
 // to the time of the request, so countdowns and the states that follow them come from the clock.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using LitJson;
 
 namespace GameServer
@@ -152,14 +153,8 @@ namespace GameServer
         /// <summary>reply: {farmlandList: [PsFarmland]}, every plot.</summary>
         private void GetFarmlandList(Request request, JsonData data)
         {
-            var list = Json.Array();
-            foreach (var plot in Plots(request.account))
-            {
-                list.Add(ToJson(plot));
-            }
-
             var reply = Json.Object();
-            reply["farmlandList"] = list;
+            reply["farmlandList"] = Json.Array(Plots(request.account).Select(ToJson));
             request.Reply(FarmMessageType.farmland_getFarmlandList, reply);
         }
 
@@ -297,13 +292,8 @@ namespace GameServer
             }
             Plots(account);
 
-            var list = Json.Array();
-            foreach (var plot in working)
-            {
-                list.Add(ToJson(plot));
-            }
             var reply = Json.Object();
-            reply["farmlandList"] = list;
+            reply["farmlandList"] = Json.Array(working.Select(ToJson));
             request.Reply(FarmMessageType.farmland_speedUpAll, reply);
             request.Reply(FarmMessageType.farmland_getSpeedUp, UserService.SpeedUpInfo(account));
         }

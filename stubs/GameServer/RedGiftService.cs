@@ -181,14 +181,8 @@ namespace GameServer
         /// <summary>reply: {orders}, newest first.</summary>
         private void GetExchangeHistory(Request request, JsonData data)
         {
-            var orders = Json.Array();
-            foreach (var order in WalletOf(request.account.userId).orders)
-            {
-                orders.Add(order);
-            }
-
             var reply = Json.Object();
-            reply["orders"] = orders;
+            reply["orders"] = Json.Array(WalletOf(request.account.userId).orders);
             request.Reply(MessageCfg.redGift_getExchangeHistory, reply);
         }
 

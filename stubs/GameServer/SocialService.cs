@@ -45,14 +45,8 @@ namespace GameServer
         /// <summary>reply: {connections: [{providerId, providerUserId, displayName, imageUrl}]}.</summary>
         private void GetSocialConnections(Request request, JsonData data)
         {
-            var list = Json.Array();
-            foreach (var connection in ConnectionsOf(request.account.userId).Values)
-            {
-                list.Add(connection);
-            }
-
             var reply = Json.Object();
-            reply["connections"] = list;
+            reply["connections"] = Json.Array(ConnectionsOf(request.account.userId).Values);
             request.Reply(FarmMessageType.account_getSocialConnections, reply);
         }
 
