@@ -87,7 +87,7 @@ public abstract class AdsEventSupport
         }
     }
 
-    private void OnAdClosed(AdsShowType showType)
+    protected void OnAdClosed(AdsShowType showType)
     {
         var adContext = GetAdContext(showType);
         if (adContext != null)

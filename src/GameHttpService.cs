@@ -119,6 +119,7 @@ public class GameHttpService : IGameHttpService, IMessageChannel
 
         long status = httpRequest.responseCode;
         string response = httpRequest.downloadHandler.text;
+        httpRequest.Dispose();
         Debug.LogFormat("[HTTP] Response: {0} -- {1}", status, response);
 
         // Non-2xx only warns; the body is still decoded and dispatched.

@@ -18,7 +18,8 @@ public class GameHttpService2 : IGameHttpService, IMessageChannel
     private string _serviceUrl;
     
     /// <summary>
-    /// Holds only the latest message; a second send before the stream callback fires overwrites it.
+    /// Holds only the latest message; each request takes its own when it starts, so a second send
+    /// before the stream callback fires does not overwrite the first.
     /// </summary>
     private MessageObj _sendBuff;
 
@@ -75,19 +76,20 @@ public class GameHttpService2 : IGameHttpService, IMessageChannel
     void SendRequestAsync()
     {
         var accessToken = AccessTokenHolder.accessToken;
+        var message = _sendBuff;
 
         // Unlike the other service, no msgtype is added to the URL; the opcode travels only in the
         // body.
         HttpWebRequest request = (HttpWebRequest) WebRequest.Create(string.Format("{0}?accessToken={1}", _serviceUrl, accessToken));
         request.Method = "POST";
-        request.BeginGetRequestStream(GetRequestStreamCallback, request);
+        request.BeginGetRequestStream(asyncResult => GetRequestStreamCallback(asyncResult, message), request);
     }
 
-    void GetRequestStreamCallback(IAsyncResult asyncResult)
+    void GetRequestStreamCallback(IAsyncResult asyncResult, MessageObj message)
     {
         HttpWebRequest request = (HttpWebRequest) asyncResult.AsyncState;
 
-        object[] buffer = EncodeMessages(_sendBuff);
+        object[] buffer = EncodeMessages(message);
         object body = buffer[0];
         byte[] bytes = (byte[]) buffer[1];
         // GetLeftPart(Path) strips the query so the token is kept out of the log.
@@ -103,8 +105,22 @@ public class GameHttpService2 : IGameHttpService, IMessageChannel
     void GetResponseCallback(IAsyncResult asynchronousResult)
     {
         HttpWebRequest request = (HttpWebRequest) asynchronousResult.AsyncState;
-        // Runs on a thread-pool thread; EndGetResponse throws on error status codes.
-        HttpWebResponse response = (HttpWebResponse) request.EndGetResponse(asynchronousResult);
+        // Runs on a thread-pool thread; EndGetResponse throws on error status codes, whose response
+        // is then read as any other, and on network failures, which have none.
+        HttpWebResponse response;
+        try
+        {
+            response = (HttpWebResponse) request.EndGetResponse(asynchronousResult);
+        }
+        catch (WebException e)
+        {
+            response = (HttpWebResponse) e.Response;
+            if (response == null)
+            {
+                Debug.LogWarningFormat("[HTTP] Response Error. {0}", e.Message);
+                return;
+            }
+        }
 
         Stream responseBodyStream = response.GetResponseStream();
         StreamReader streamReader = new StreamReader(responseBodyStream);

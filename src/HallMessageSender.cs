@@ -27,8 +27,7 @@ public class HallMessageSender : BasedMessageSender
     /// </summary>
     public void FarmlandGetTransportCarRewardRequest()
     {
-        // These go through the message dispatcher with a null payload rather than SendMessage.
-        messageDispatcher.Dispatch(FarmMessageType.hall_getTransportCarReward, null);
+        SendType(FarmMessageType.hall_getTransportCarReward);
     }
 
     /// <summary>
@@ -36,7 +35,7 @@ public class HallMessageSender : BasedMessageSender
     /// </summary>
     public void FarmlandGetChestRewardRequest()
     {
-        messageDispatcher.Dispatch(FarmMessageType.hall_getChestReward, null);
+        SendType(FarmMessageType.hall_getChestReward);
     }
 
     /// <summary>

@@ -115,11 +115,13 @@ public class LotteryPanelView : Panel
 
     private IEnumerator PlayLottery(int rewardID)
     {
+        m_remainCount--;
         ChouJiangBtn.enabled = false;
         RewardCircle.gameObject.SetActive(true);
         // The cells under LotteryRewardParent must be named "1" to "8". The highlight's current
         // parent name gives the start cell, and Parse throws on any other name.
         int startIndex = int.Parse(RewardCircle.parent.name);
+        int firstIndex = startIndex;
         //开始加速旋转
         for (int i = 1; i < 9;i++)
         {
@@ -147,7 +149,9 @@ public class LotteryPanelView : Panel
         }
 
         //减速旋转
-        for (int i = 1; i < rewardID + 8; i++)
+        // The turns above end on the start cell again; from there the highlight slows down to the
+        // reward's cell.
+        for (int i = 1; i < rewardID + 9 - firstIndex; i++)
         {
             startIndex += 1;
             if (startIndex > 8)

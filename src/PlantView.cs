@@ -244,8 +244,8 @@ public class PlantView : View
     }
 
     /// <summary>
-    /// Zero or negative time shows as 00:00:00. The "hh" format wraps at 24 hours: 90000 seconds
-    /// shows as 01:00:00.
+    /// Zero or negative time shows as 00:00:00. The hours count on past 24: 90000 seconds shows
+    /// as 25:00:00.
     /// </summary>
     private string FormatRemainTimeText(double remainingTime)
     {
@@ -253,7 +253,7 @@ public class PlantView : View
         string str = "00:00:00";
         if (remainingTime > 0)
         {
-            str = time.ToString("hh\\:mm\\:ss");
+            str = string.Format("{0:00}:{1:mm\\:ss}", (int)time.TotalHours, time);
         }
         return str;
     }

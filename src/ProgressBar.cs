@@ -140,10 +140,9 @@ public class ProgressBar : UIBehaviour, ICanvasElement
     // Force-update the bar. Useful if you've changed the properties and want it to update visually.
     private void UpdateVisuals()
     {
-        // fillAmount takes the raw value, not normalizedValue, so the bar only fills correctly
-        // when the range is 0..1; Image clamps fillAmount to 0..1.
+        // fillAmount takes normalizedValue, so the bar fills in proportion for any range.
         if (targetGraphic != null)
-            targetGraphic.fillAmount = value;
+            targetGraphic.fillAmount = normalizedValue;
     }
 
     void UpdateCachedReferences()

@@ -99,11 +99,12 @@ public class StealPanelView : Panel
             var stealBtn = trans.Find("StealBtn").GetComponent<Image>();
             var stealClass = infoList[i];
             var resultPanel = trans.Find("Result");
-            // Reset to defaults: label shown, button and result hidden. A state outside -1..1
-            // keeps this layout.
+            // Reset to defaults: label shown, button and result hidden, the result's first child
+            // shown again. A state outside -1..1 keeps this layout.
             state.gameObject.SetActive(true);
             stealBtn.gameObject.SetActive(false);
             resultPanel.gameObject.SetActive(false);
+            resultPanel.GetChild(0).gameObject.SetActive(true);
             switch (infoList[i].state)
             {
                 case -1:

@@ -22,6 +22,14 @@ public class WarehouseInfoPanelMediator : EventMediator
         dispatcher.AddListener(FarmEventType.WareHouseGetBagSuccess, WareHouseGetBagSuccess);
     }
 
+    /// <summary>
+    /// The context dispatcher outlives the panel, so its listener goes with the panel.
+    /// </summary>
+    private void OnDestroy()
+    {
+        dispatcher.RemoveListener(FarmEventType.WareHouseGetBagSuccess, WareHouseGetBagSuccess);
+    }
+
     private void GetBagRequest()
     {
         dispatcher.Dispatch(FarmEventType.WareHouseGetBagRequest);

@@ -176,7 +176,7 @@ public class HallTests
     }
 
     [Fact]
-    public void LotterySpinGoesRoundTheEightCellsShowsTheRewardAndClosingHidesTheNativeAd()
+    public void LotterySpinGoesRoundTheEightCellsStopsOnTheDrawnCellTenTimesAndClosingHidesTheNativeAd()
     {
         using (var scene = Hall("lottery", out var hall))
         {
@@ -207,6 +207,21 @@ public class HallTests
             lottery.CloseGetRewardBtn.onClick.Invoke();
             Assert.False(lottery.GetRewardPanel.activeSelf);
             Assert.False(ads.NativeAd.activeSelf);
+
+            // Each further spin starts where the last one stopped and stops on the cell it drew; the tenth is the last.
+            for (int seed = 2; seed <= 10; seed++)
+            {
+                Random.InitState(seed);
+                string drawn = Random.Range(1, 9).ToString();
+                Random.InitState(seed);
+                lottery.ChouJiangBtn.onClick.Invoke();
+                Assert.True(scene.RunUntil(() => lottery.GetRewardPanel.activeSelf, 0.05f));
+                Assert.Equal(drawn, lottery.RewardCircle.parent.name);
+                lottery.CloseGetRewardBtn.onClick.Invoke();
+            }
+            lottery.ChouJiangBtn.onClick.Invoke();
+            Assert.Equal(1, scene.Count("抽奖次数不足"));
+            Assert.True(lottery.ChouJiangBtn.enabled);
             Assert.Equal(0, scene.Count("Exception"));
         }
     }
@@ -234,6 +249,25 @@ public class HallTests
             var rows = steal.RecordContent.Cast<Transform>().Where(t => t.gameObject.activeSelf).ToList();
             Assert.Equal(rows.Count == 0, steal.NoRecordNotice.activeSelf);
             Assert.All(rows, r => Assert.StartsWith("测试用户", TextAt(r, "Name")));
+
+            // A row that failed and now succeeded shows its whole result again.
+            string StateOf(int row)
+            {
+                var state = steal.Bottom.GetChild(row).Find("Name/State");
+                return state.gameObject.activeSelf ? state.GetComponent<Text>().text : null;
+            }
+            int recovered = 0;
+            for (int n = 0; n < 100 && recovered == 0; n++)
+            {
+                var failed = Enumerable.Range(0, 5).Where(r => StateOf(r) == "偷菜失败").ToList();
+                steal.GetNewlist.onClick.Invoke();
+                foreach (int r in failed.Where(r => StateOf(r) == "偷菜成功"))
+                {
+                    Assert.True(steal.Bottom.GetChild(r).Find("Result").GetChild(0).gameObject.activeSelf);
+                    recovered++;
+                }
+            }
+            Assert.True(recovered > 0);
         }
     }
 
@@ -255,6 +289,8 @@ public class HallTests
             scene.Run(1.5f);
             Assert.Equal(0, chestRewards());
             Assert.True(scene.RunUntil(() => chestRewards() == 1));
+            Assert.Equal(1, scene.Count("msgtype=hall_getChestReward"));
+            Assert.Equal("150", hall.CoinCount.text);
             chest.QuitBtn.onClick.Invoke();
             Assert.False(chest.gameObject.activeSelf);
             Assert.False(ads.NativeAd.activeSelf);
@@ -266,6 +302,8 @@ public class HallTests
             scene.Run(1.5f);
             Assert.Equal(0, carRewards());
             Assert.True(scene.RunUntil(() => carRewards() == 1));
+            Assert.Equal(1, scene.Count("msgtype=hall_getTransportCarReward"));
+            Assert.Equal("180", hall.CoinCount.text);
             Assert.Equal(1, chestRewards());
             car.QuitBtn.onClick.Invoke();
             Assert.False(car.gameObject.activeSelf);

@@ -63,6 +63,7 @@ namespace GameServer
             redGift.Register(this);
             new SocialService().Register(this);
             new ArenaService(redGift).Register(this);
+            new HallService().Register(this);
         }
 
         public void On(string type, bool needsAccount, MessageHandler handler)

@@ -138,7 +138,7 @@ namespace GameServer
         }
 
         /// <summary>user_notifyPropertyUpdated {properties: [{propDefId, value}]}.</summary>
-        private static void NotifyProperty(Request request, int propDefId, int value)
+        internal static void NotifyProperty(Request request, int propDefId, int value)
         {
             var property = Json.Object();
             property["propDefId"] = propDefId;

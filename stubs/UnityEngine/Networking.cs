@@ -25,7 +25,7 @@ namespace UnityEngine.Networking
         public UploadHandlerRaw(byte[] data) { m_Data = data; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient s_Client = new HttpClient();
         volatile bool m_Done;
@@ -48,6 +48,9 @@ namespace UnityEngine.Networking
         {
             return new UnityWebRequest(uri, "PUT", new DownloadHandler(), new UploadHandlerRaw(bodyData) { contentType = "application/octet-stream" });
         }
+
+        /// <summary>Lets go of the handlers and the bytes they hold.</summary>
+        public void Dispose() { downloadHandler = null; uploadHandler = null; }
 
         [Obsolete("Use SendWebRequest")]
         public AsyncOperation Send() { return SendWebRequest(); }

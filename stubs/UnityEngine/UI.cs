@@ -67,7 +67,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static readonly System.Random s_Rng = new System.Random();
+        static System.Random s_Rng = new System.Random();
+        public static void InitState(int seed) { s_Rng = new System.Random(seed); }
         public static float Range(float minInclusive, float maxInclusive) { return minInclusive + (float)s_Rng.NextDouble() * (maxInclusive - minInclusive); }
         public static int Range(int minInclusive, int maxExclusive) { return maxExclusive <= minInclusive ? minInclusive : s_Rng.Next(minInclusive, maxExclusive); }
     }
