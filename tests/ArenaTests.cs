@@ -139,6 +139,20 @@ public class ArenaTests
     }
 
     [Fact]
+    public void ViewsThatWokeBeforeTheContextGetTheirMediatorsAfterItsBindings()
+    {
+        using (var scene = new Scene(fixture, "arena-early"))
+        {
+            var root = new GameObject("ArenaExampleContextView");
+            var view = Object.Instantiate(Resources.Load<GameObject>("RedArena/ArenaView"), root.transform);
+            Assert.Null(view.GetComponent<ArenaMediator>());
+            root.AddComponent<ArenaExampleContextView>();
+            Assert.NotNull(view.GetComponent<ArenaMediator>());
+            Assert.True(scene.RunUntil(() => scene.Count("[RedArena] ArenaMessageHandler Initialized.") == 1));
+        }
+    }
+
+    [Fact]
     public void HomeShowsTicketsNextTicketTargetsAndDefenseRecordsAndHistoryTheAttacksAndTotal()
     {
         using (var scene = Arena("arena-home", out var view))

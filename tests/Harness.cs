@@ -67,7 +67,7 @@ public sealed class Scene : IDisposable
         AccessTokenHolder.accessToken = null;
         PlayerPrefs.filePath = Path.Combine(fixture.dir, prefs + ".json");
         Application.logMessageReceived += OnLog;
-        root = UnityPlayer.Program.BuildScene(objects);
+        root = objects.Length > 0 ? UnityPlayer.Program.BuildScene(objects) : null;
     }
 
     private void OnLog(string condition, string stackTrace, LogType type)

@@ -44,6 +44,8 @@ namespace RedArena
         }
         protected override void postBindings()
         {
+            base.postBindings();
+
             // Dispatched only after all bindings are done, so the setup command can resolve
             // everything it needs.
             dispatcher.Dispatch(ArenaEventType.CommandSetup);

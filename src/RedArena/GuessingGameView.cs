@@ -129,11 +129,11 @@ namespace RedArena
         IEnumerator DoAttacking()
         {
             _attackAni.Play();
-            yield return new WaitForSeconds(0.8f);
+            yield return new WaitForSeconds(_attackingTime);
 
             // 播放特效 出结果文本
             ShowResultText(_game.attackResultInt);
-            yield return new WaitForSeconds(1.5f);
+            yield return new WaitForSeconds(_resultShowingTime);
 
             // 打完会发起通信 关闭猜拳界面
             if (_game.attackResult == GuessingResult.Draw)

@@ -102,7 +102,7 @@ namespace strange.extensions.context.impl
         public IMediationBinder mediationBinder { get { return _mediationBinder; } }
         public IEventDispatcher dispatcher { get { return _dispatcher; } }
 
-        /// <summary>Makes the bindings the first time, then dispatches ContextEvent.START.</summary>
+        /// <summary>Makes the bindings the first time (views that register after that are mediated at once), then dispatches ContextEvent.START.</summary>
         public void Launch()
         {
             if (!_started)
@@ -110,7 +110,7 @@ namespace strange.extensions.context.impl
                 _started = true;
                 mapBindings();
                 postBindings();
-                mediatePendingViews();
+                _viewsReady = true;
             }
             _dispatcher.Dispatch(ContextEvent.START);
         }
