@@ -30,7 +30,10 @@ namespace RedGift {
 
     protected virtual void OnClose()
     {
-      RedGiftViewStateChange?.Invoke(false);
+      if (RedGiftViewStateCallBackOn)
+      {
+        RedGiftViewStateChange?.Invoke(false);
+      }
     }
   }
 }
