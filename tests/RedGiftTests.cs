@@ -41,12 +41,14 @@ public class RedGiftTests
     }
 
     /// <summary>
-    /// The module signs this device in and fetches its wallet and connections; short frames keep
-    /// game time from outrunning the first replies.
+    /// The module signs this device in and fetches its wallet and connections. Once the sign-in
+    /// is out, tiny frames keep game time from reaching the keep-alive (due at 5 s) before the
+    /// replies, however slow they are.
     /// </summary>
     private static void SignIn(Scene scene)
     {
-        Assert.True(scene.RunUntil(() => Manager.IsSignIn() && scene.Count("Received: redGift_getBag") > 0 && Idle(scene), 0.01f));
+        Assert.True(scene.RunUntil(() => scene.Count("msgtype=account_sign_in_social") > 0, 0.01f));
+        Assert.True(scene.RunUntil(() => Manager.IsSignIn() && scene.Count("Received: redGift_getBag") > 0 && Idle(scene), 0.0005f));
     }
 
     /// <summary>
