@@ -25,12 +25,11 @@ public class ArenaTests
         this.fixture = fixture;
     }
 
-    /// <summary>The arena scene, signed in, with the wallet known; tiny frames while the sign-in is answered.</summary>
+    /// <summary>The arena scene, signed in, with the wallet known.</summary>
     private Scene Arena(string prefs, out ArenaView view)
     {
         var scene = new Scene(fixture, prefs, SceneObjects);
-        Assert.True(scene.RunUntil(() => scene.Count("msgtype=account_sign_in_social") > 0));
-        Assert.True(scene.RunUntil(() => scene.Count("Received: redGift_getBag") > 0, 0.0005f));
+        Assert.True(scene.RunUntil(() => scene.Count("Received: redGift_getBag") > 0));
         view = Object.FindObjectOfType<ArenaView>();
         return scene;
     }

@@ -86,7 +86,17 @@ public sealed class Scene : IDisposable
         }
     }
 
-    /// <summary>Steps frames of dt game seconds until the condition holds, for at most ten real seconds.</summary>
+    /// <summary>True once every request sent has had its response.</summary>
+    public bool Idle()
+    {
+        return Count("[HTTP] Request") == Count("[HTTP] Response:");
+    }
+
+    /// <summary>
+    /// Steps frames of dt game seconds until the condition holds, for at most ten real seconds.
+    /// While a request waits for its response, a frame is a millisecond at most, so game time
+    /// does not run ahead of a slow reply (to a timer such as the keep-alive).
+    /// </summary>
     public bool RunUntil(Func<bool> condition, float dt = 0.1f)
     {
         var end = DateTime.UtcNow.AddSeconds(10);
@@ -96,7 +106,7 @@ public sealed class Scene : IDisposable
             {
                 return false;
             }
-            EngineHost.Frame(dt);
+            EngineHost.Frame(Idle() ? dt : Math.Min(dt, 0.001f));
             Thread.Sleep(2);
         }
         return true;

@@ -34,21 +34,13 @@ public class RedGiftTests
             "RedLottery/LotteryView", "RedGift/RedGiftView");
     }
 
-    /// <summary>True once every request sent has had its response.</summary>
-    private static bool Idle(Scene scene)
-    {
-        return scene.Count("[HTTP] Request") == scene.Count("[HTTP] Response:");
-    }
-
     /// <summary>
-    /// The module signs this device in and fetches its wallet and connections. Once the sign-in
-    /// is out, tiny frames keep game time from reaching the keep-alive (due at 5 s) before the
-    /// replies, however slow they are.
+    /// The module signs this device in and fetches its wallet and connections; short frames keep
+    /// game time from outrunning the first replies.
     /// </summary>
     private static void SignIn(Scene scene)
     {
-        Assert.True(scene.RunUntil(() => scene.Count("msgtype=account_sign_in_social") > 0, 0.01f));
-        Assert.True(scene.RunUntil(() => Manager.IsSignIn() && scene.Count("Received: redGift_getBag") > 0 && Idle(scene), 0.0005f));
+        Assert.True(scene.RunUntil(() => Manager.IsSignIn() && scene.Count("Received: redGift_getBag") > 0 && scene.Idle(), 0.01f));
     }
 
     /// <summary>
@@ -60,7 +52,7 @@ public class RedGiftTests
         SignIn(scene);
         int bags = scene.Count("Received: redGift_getBag");
         Sender.CsAccountSignInSocial(null, Guid.NewGuid().ToString("N"));
-        Assert.True(scene.RunUntil(() => scene.Count("Received: redGift_getBag") > bags && Idle(scene)));
+        Assert.True(scene.RunUntil(() => scene.Count("Received: redGift_getBag") > bags && scene.Idle()));
     }
 
     private static void Click(Component target)
@@ -108,7 +100,7 @@ public class RedGiftTests
     {
         int bags = scene.Count("Received: redGift_getBag");
         Click(View.exchangeIcon.Button);
-        Assert.True(scene.RunUntil(() => scene.Count("Received: redGift_getBag") > bags && Idle(scene)));
+        Assert.True(scene.RunUntil(() => scene.Count("Received: redGift_getBag") > bags && scene.Idle()));
         scene.Run(0.2f);
         return View.exchangeGemView.OptionGroup.GetComponentsInChildren<GemOptionView>();
     }

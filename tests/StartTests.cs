@@ -55,9 +55,9 @@ public class StartTests
         using (var scene = new Scene(fixture, "keepalive", "AppContextView"))
         {
             Assert.Equal(1800, GameDefManager.Instance.gameOptions.GlobalSpeedUpTime);
-            Assert.True(scene.RunUntil(() => scene.Count("msgtype=system_getGpvGameOptions") == 1, 0.001f));
+            Assert.True(scene.RunUntil(() => scene.Count("msgtype=system_getGpvGameOptions") == 1, 0.02f));
             Assert.Equal(0, scene.Count("msgtype=system_keep_alive"));
-            Assert.True(scene.RunUntil(() => GameDefManager.Instance.gameOptions.GlobalSpeedUpTime == 3600, 0.001f));
+            Assert.True(scene.RunUntil(() => GameDefManager.Instance.gameOptions.GlobalSpeedUpTime == 3600, 0.02f));
             scene.Run(9.5f - Time.time);
             Assert.Equal(0, scene.Count("msgtype=system_keep_alive"));
 
