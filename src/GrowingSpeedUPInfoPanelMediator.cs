@@ -21,7 +21,7 @@ public class GrowingSpeedUPInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     }
 
     /// <summary>
-    /// The plot is captured when the button is pressed; 3001 is the ad price type, also used for ad
+    /// The plot is captured when the button is pressed; PropId.RewardVideoAd is the ad price type, also used for ad
     /// planting.
     /// </summary>
     private void SpeedUpRequest(IEvent data)
@@ -33,7 +33,7 @@ public class GrowingSpeedUPInfoPanelMediator : TinyFarmInfoPanelBaseMediator
                 dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
                 // The payload is an object[] of { plot id, price type }, matching the sender's
                 // parameters.
-                dispatcher.Dispatch(FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, new object[] { farmland.id, 3001 });
+                dispatcher.Dispatch(FarmEventType.FarmlandSingelPlantGrowingSpeedUpRequest, new object[] { farmland.id, PropId.RewardVideoAd });
             });
     }
 }

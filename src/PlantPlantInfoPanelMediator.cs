@@ -27,25 +27,25 @@ public class PlantPlantInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     }
 
     /// <summary>
-    /// Normal planting sends price type 2001 at once, with no ad.
+    /// Normal planting sends price type PropId.Coin at once, with no ad.
     /// </summary>
     private void NormalProduce(IEvent data)
     {
         Farmland farmland = (Farmland)data.data;
-        dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, 2001 });
+        dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, PropId.Coin });
         dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
     }
 
     private void AdQuickProduce(IEvent data)
     {
         Farmland farmland = (Farmland)data.data;
-        // Ad planting sends 3001 only after the rewarded ad finishes; if the ad does not complete,
+        // Ad planting sends PropId.RewardVideoAd only after the rewarded ad finishes; if the ad does not complete,
         // nothing is sent.
         adsService.ShowRewarded(EventSource.WatchAdGetGift,
             delegate
             {
                 dispatcher.Dispatch(FarmEventType.HallHideTotalActiveInfoPanel);
-                dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, 3001 });
+                dispatcher.Dispatch(FarmEventType.FarmlandPlantRequest, new object[] { farmland.id, PropId.RewardVideoAd });
             });
     }
 }

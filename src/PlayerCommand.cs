@@ -83,8 +83,7 @@ public class PlayerCommand : EventCommand
         // instead of sending.
         if (playerManager.player.energy > 0)
         {
-            // 2002 is the same property id that UpdateProperties maps to energy.
-            messageSender.SendSinglePlantGrowingSpeedUpRequest(farmland.id, 2002);
+            messageSender.SendSinglePlantGrowingSpeedUpRequest(farmland.id, PropId.Energy);
             Debug.LogWarningFormat("当前营养液剩余-->{0}", playerManager.player.energy);
         }
         else

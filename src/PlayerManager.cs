@@ -118,13 +118,13 @@ public class PlayerManager
         int count = 0;
         foreach (var vo in resp.properties)
         {
-            // 2001 is coin and 2002 is energy; other ids are ignored.
-            if (vo.propDefId == 2001)
+            // Other ids are ignored.
+            if (vo.propDefId == PropId.Coin)
             {
                 this.player.coin = vo.value;
                 count++;
             }
-            else if (vo.propDefId == 2002)
+            else if (vo.propDefId == PropId.Energy)
             {
                 this.player.energy = vo.value;
                 count++;

@@ -8,13 +8,13 @@ namespace RedGift {
 	public class RedGiftProperties {
 
 		/// <summary>
-		/// Defaults to 2. Callers can override this and the other defaults here, since every
+		/// Defaults to HbType.amount. Callers can override this and the other defaults here, since every
 		/// property has a public setter.
 		/// </summary>
 		public int hbType {
 			get;
 			set;
-		} = 2;
+		} = (int) HbType.amount;
 
 		public string providerAndroid {
 			get;

@@ -9,9 +9,6 @@ namespace GameServer
 {
     public class FarmlandService
     {
-        /// <summary>Price types and user property ids: coins, energy, a watched rewarded ad.</summary>
-        public const int Coin = 2001, Energy = 2002, RewardVideoAd = 3001;
-
         /// <summary>Seconds one single speed-up takes off a plot's work time.</summary>
         public const int SingleSpeedUpTime = 1800;
 
@@ -158,9 +155,9 @@ namespace GameServer
             request.Reply(FarmMessageType.farmland_getFarmlandList, reply);
         }
 
-        /// <summary>data: {farmlandDefId, priceType}. An IDLE plot starts working: 2001 pays the plant
-        /// price in coins, 3001 (after a rewarded ad) is free. A plot planted with coins on an even
-        /// def id grows weak; every other planting grows healthy.</summary>
+        /// <summary>data: {farmlandDefId, priceType}. An IDLE plot starts working: PropId.Coin pays the
+        /// plant price in coins, PropId.RewardVideoAd (after a rewarded ad) is free. A plot planted with
+        /// coins on an even def id grows weak; every other planting grows healthy.</summary>
         private void Plant(Request request, JsonData data)
         {
             var plot = Find(request, data, FarmMessageType.farmland_plant, FarmlandState.IDLE);
@@ -171,7 +168,7 @@ namespace GameServer
 
             var account = request.account;
             string priceType = Json.Str(data, "priceType");
-            if (priceType == Coin.ToString())
+            if (priceType == PropId.Coin.ToString())
             {
                 if (account.coin < plot.plantPrice)
                 {
@@ -180,18 +177,18 @@ namespace GameServer
                 }
                 account.coin -= plot.plantPrice;
             }
-            else if (priceType != RewardVideoAd.ToString())
+            else if (priceType != PropId.RewardVideoAd.ToString())
             {
                 request.Error("BAD_REQUEST", "Unknown price type " + priceType + ".", FarmMessageType.farmland_plant);
                 return;
             }
 
-            plot.state = priceType == Coin.ToString() && plot.defId % 2 == 0 ? FarmlandState.WEAK_WORKING : FarmlandState.HEALTHY_WORKING;
+            plot.state = priceType == PropId.Coin.ToString() && plot.defId % 2 == 0 ? FarmlandState.WEAK_WORKING : FarmlandState.HEALTHY_WORKING;
             plot.endMillis = SystemService.CurrentTimeMillis() + plot.workDuration * 1000L;
             ReplyPlot(request, FarmMessageType.farmland_plant, plot);
-            if (priceType == Coin.ToString())
+            if (priceType == PropId.Coin.ToString())
             {
-                NotifyProperty(request, Coin, account.coin);
+                NotifyProperty(request, PropId.Coin, account.coin);
             }
         }
 
@@ -220,11 +217,12 @@ namespace GameServer
                 plots[plot.defId].state = FarmlandState.LOCKED;
             }
             ReplyPlot(request, FarmMessageType.farmland_unlock, plot);
-            NotifyProperty(request, Coin, account.coin);
+            NotifyProperty(request, PropId.Coin, account.coin);
         }
 
         /// <summary>data: {farmlandDefId, priceType}. Takes SingleSpeedUpTime seconds off a working
-        /// plot: 2002 uses one energy, 3001 (after a rewarded ad) one of the single speed-ups left.</summary>
+        /// plot: PropId.Energy uses one energy, PropId.RewardVideoAd (after a rewarded ad) one of the
+        /// single speed-ups left.</summary>
         private void SpeedUp(Request request, JsonData data)
         {
             var plot = Find(request, data, FarmMessageType.farmland_speedUp, FarmlandState.HEALTHY_WORKING, FarmlandState.WEAK_WORKING);
@@ -235,8 +233,8 @@ namespace GameServer
 
             var account = request.account;
             string priceType = Json.Str(data, "priceType");
-            bool energy = priceType == Energy.ToString();
-            if (!energy && priceType != RewardVideoAd.ToString())
+            bool energy = priceType == PropId.Energy.ToString();
+            if (!energy && priceType != PropId.RewardVideoAd.ToString())
             {
                 request.Error("BAD_REQUEST", "Unknown price type " + priceType + ".", FarmMessageType.farmland_speedUp);
                 return;
@@ -260,7 +258,7 @@ namespace GameServer
             ReplyPlot(request, FarmMessageType.farmland_speedUp, plot);
             if (energy)
             {
-                NotifyProperty(request, Energy, account.energy);
+                NotifyProperty(request, PropId.Energy, account.energy);
             }
             else
             {
@@ -312,7 +310,7 @@ namespace GameServer
             _backpack.Add(request.account.userId, plot.defId, 1);
             plot.state = FarmlandState.IDLE;
             ReplyPlot(request, FarmMessageType.farmland_harvest, plot);
-            NotifyProperty(request, Coin, request.account.coin);
+            NotifyProperty(request, PropId.Coin, request.account.coin);
         }
 
         /// <summary>data: {farmlandDefId}. A TROUBLED plot is saved: its crop is WORK_DONE.</summary>

@@ -22,7 +22,7 @@ namespace GameServer
             var reply = Json.Object();
             reply["coin"] = coin;
             request.Reply(type, reply);
-            FarmlandService.NotifyProperty(request, FarmlandService.Coin, request.account.coin);
+            FarmlandService.NotifyProperty(request, PropId.Coin, request.account.coin);
         }
     }
 }
