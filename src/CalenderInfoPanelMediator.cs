@@ -45,11 +45,11 @@ public class CalenderInfoPanelMediator : EventMediator
         // least six children.
         for (int i = 0; i < 6; i++)
         {
-            CalenderInfo.SingleReward test = new CalenderInfo.SingleReward();
-            test.requireDays = Random.Range(1, 1000);
+            CalenderInfo.SingleReward reward = new CalenderInfo.SingleReward();
+            reward.requireDays = Random.Range(1, 1000);
             // The float overload of Random.Range can return values from 0 up to 100 inclusive.
-            test.rewardCount = Random.Range(0, 100.0f);
-            allReward.Add(test);
+            reward.rewardCount = Random.Range(0, 100.0f);
+            allReward.Add(reward);
         }
         info.allReward = allReward;
         info.checkInDayCount = Random.Range(0, 10);

@@ -79,12 +79,12 @@ public class DailyQuestInfoPanelView : CashOutUIBaseView
 
         var sprite = trans.Find("QuestSprite").GetComponent<Image>();
         var progressSlider = trans.Find("ProgressSlider/Slider").GetComponent<Image>();
-        var progressInfo = trans.Find("QuestInfo").GetComponent<Text>();
+        var questInfo = trans.Find("QuestInfo").GetComponent<Text>();
         var progressText = trans.Find("ProgressText").GetComponent<Text>();
         // The casts keep this from being integer division. For example, 3 of 10 gives 0.3. A
         // requireProgress of 0 gives infinity or NaN, not an exception.
         progressSlider.fillAmount = (float)quest.currentProgress / (float)quest.requireProgress;
-        progressInfo.text = quest.info;
+        questInfo.text = quest.info;
         progressText.text = string.Format("{0}/{1}", quest.currentProgress, quest.requireProgress);
 
         switch (quest.questState)

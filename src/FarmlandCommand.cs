@@ -48,26 +48,26 @@ public class FarmlandCommand : EventCommand
     }
 
     /// <summary>
-    /// The payload must be an object array with seed id at index 0 and farmland definition id at
+    /// The payload must be an object array with farmland definition id at index 0 and price type at
     /// index 1. A shorter array throws.
     /// </summary>
     private void FarmlandSingelPlantGrowingSpeedUpRequest(IEvent data)
     {
         object[] datas = (object[])data.data;
-        int seedId = (int)datas[0];
-        int defID = (int)datas[1];
-        messageSender.SendSinglePlantGrowingSpeedUpRequest(seedId, defID);
+        int farmlandDefId = (int)datas[0];
+        int priceType = (int)datas[1];
+        messageSender.SendSinglePlantGrowingSpeedUpRequest(farmlandDefId, priceType);
     }
 
     /// <summary>
-    /// Same payload layout as the speed-up request: seed id first, then definition id.
+    /// Same payload layout as the speed-up request: definition id first, then price type.
     /// </summary>
     private void FarmlandPlantPlantRequest(IEvent data)
     {
         object[] datas = (object[])data.data;
-        int seedId = (int)datas[0];
-        int defID = (int)datas[1];
-        messageSender.SendPlantPlantRequest(seedId, defID);
+        int farmlandDefId = (int)datas[0];
+        int priceType = (int)datas[1];
+        messageSender.SendPlantPlantRequest(farmlandDefId, priceType);
     }
 
     private void FarmlandFreshListInfoRequest() {

@@ -59,7 +59,7 @@ public class FarmlandManager
         farmland.remainingStateTime = source.stateCountDown;
         farmland.totalTimeCost = source.workDuration;
         farmland.unlockRequirement = source.unlockPriceCoin;
-        farmland.plantImagePath = GetPlantSprite(farmland.id);
+        farmland.plantImagePath = GetPlantSpritePath(farmland.id);
         return farmland;
     }
 
@@ -93,7 +93,7 @@ public class FarmlandManager
     /// <summary>
     /// Ids outside 1 to 9 return just the folder prefix.
     /// </summary>
-    public string GetPlantSprite(int defid)
+    public string GetPlantSpritePath(int defid)
     {
         string path = "TinyFarm/Sprite/";
         switch (defid)

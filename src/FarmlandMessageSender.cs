@@ -21,48 +21,48 @@ public class FarmlandMessageSender : BasedMessageSender
     /// <summary>
     /// 广播给服务器 种植作物
     /// </summary>
-    /// <param name="plant">农地ID</param>
+    /// <param name="farmlandDefId">农地ID</param>
     /// <param name="priceType">价格类型</param>
-    public void SendPlantPlantRequest(int plant, int priceType)
+    public void SendPlantPlantRequest(int farmlandDefId, int priceType)
     {
-        SendMessage(new CsFarmlandPlant() { farmlandDefId = plant, priceType = priceType });
+        SendMessage(new CsFarmlandPlant() { farmlandDefId = farmlandDefId, priceType = priceType });
     }
 
     /// <summary>
     /// 广播给服务器 解锁农地
     /// </summary>
-    /// <param name="plant">农地ID</param>
-    public void SendUnlockPlantRequest(int plant)
+    /// <param name="farmlandDefId">农地ID</param>
+    public void SendUnlockPlantRequest(int farmlandDefId)
     {
-        SendMessage(new CsFarmlandUnlock() { farmlandDefId = plant });
+        SendMessage(new CsFarmlandUnlock() { farmlandDefId = farmlandDefId });
     }
 
     /// <summary>
     /// 广播给服务器 单农地加速
     /// </summary>
-    /// <param name="plant">农地ID</param>
+    /// <param name="farmlandDefId">农地ID</param>
     /// <param name="priceType">价格类型</param>
-    public void SendSinglePlantGrowingSpeedUpRequest(int plant, int priceType)
+    public void SendSinglePlantGrowingSpeedUpRequest(int farmlandDefId, int priceType)
     {
-        SendMessage(new CsFarmlandSpeedUp() { farmlandDefId = plant, priceType = priceType });
+        SendMessage(new CsFarmlandSpeedUp() { farmlandDefId = farmlandDefId, priceType = priceType });
     }
 
     /// <summary>
     /// 广播给服务器 农地的收获请求
     /// </summary>
-    /// <param name="plant">农地ID</param>
-    public void SendHarvestPlantRequest(int plant)
+    /// <param name="farmlandDefId">农地ID</param>
+    public void SendHarvestPlantRequest(int farmlandDefId)
     {
-        SendMessage(new CsFarmlandHarvest() { farmlandDefId = plant });
+        SendMessage(new CsFarmlandHarvest() { farmlandDefId = farmlandDefId });
     }
 
     /// <summary>
     /// 广播给服务器 农地的治理请求
     /// </summary>
-    /// <param name="plant">农地ID</param>
-    public void SendGovernPlantRequest(int plant)
+    /// <param name="farmlandDefId">农地ID</param>
+    public void SendGovernPlantRequest(int farmlandDefId)
     {
-        SendMessage(new CsFarmlandRepair() { farmlandDefId = plant });
+        SendMessage(new CsFarmlandRepair() { farmlandDefId = farmlandDefId });
     }   
 
     /// <summary>

@@ -17,13 +17,13 @@ public class FarmlandPlantView : PlantView
     /// </summary>
     public void getPlantInfo()
     {
-        Farmland farmland1 = new Farmland();
-        farmland1.name = "testPlant_" + GrowingTime;
-        farmland1.totalTimeCost = GrowingTime;
-        farmland1.cost = 50;
-        farmland1.unlockRequirement = 2000;
-        farmland1.Proceed.coin = 99;
-        farmland1.id = farmlandDefId;
-        farmland = farmland1;
+        Farmland placeholder = new Farmland();
+        placeholder.name = "testPlant_" + GrowingTime;
+        placeholder.totalTimeCost = GrowingTime;
+        placeholder.cost = 50;
+        placeholder.unlockRequirement = 2000;
+        placeholder.Proceed.coin = 99;
+        placeholder.id = farmlandDefId;
+        farmland = placeholder;
     }
 }

@@ -48,16 +48,16 @@ public class OrderFormRecordPanelMediator : EventMediator
     {
         List<OrderReocrdCalss> recordList = new List<OrderReocrdCalss>(); ;
 
-        int num = UnityEngine.Random.Range(0, 10);
-        for (int i = 0; i < num; i++)
+        int recordCount = UnityEngine.Random.Range(0, 10);
+        for (int i = 0; i < recordCount; i++)
         {
-            OrderReocrdCalss cls = new OrderReocrdCalss();
+            OrderReocrdCalss record = new OrderReocrdCalss();
             // Reward is 1 to 9.
-            cls.reward = UnityEngine.Random.Range(1, 10);
-            cls.orderName = "西红柿售卖" + UnityEngine.Random.Range(0, 100);
-            cls.time = DateTime.Now.ToString();
-            cls.state = "提现成功";
-            recordList.Add(cls);
+            record.reward = UnityEngine.Random.Range(1, 10);
+            record.orderName = "西红柿售卖" + UnityEngine.Random.Range(0, 100);
+            record.time = DateTime.Now.ToString();
+            record.state = "提现成功";
+            recordList.Add(record);
         }
         return recordList;
 

@@ -90,7 +90,7 @@ public class StealPanelMediator : EventMediator
             }
             else
             {
-                record.itemPath = farmlandManager.GetPlantSprite(record.ItemId);
+                record.itemPath = farmlandManager.GetPlantSpritePath(record.ItemId);
             }
 
             record.ItemCount = Random.Range(1, 100);

@@ -11,7 +11,7 @@ public class SystemManager
     /// <summary>
     /// The first keep-alive goes out once Time.time reaches 10 s, then every 60 s.
     /// </summary>
-    private float _lastKeepAliveReadyTime = 10f;
+    private float _keepAliveReadyTime = 10f;
     /// <summary>
     /// 0 makes the options request go out on the first authenticated tick.
     /// </summary>
@@ -60,9 +60,9 @@ public class SystemManager
 
     public void CheckKeepAlive()
     {
-        if (Time.time >= _lastKeepAliveReadyTime)
+        if (Time.time >= _keepAliveReadyTime)
         {
-            _lastKeepAliveReadyTime = Time.time + _keepAlivePeriod;
+            _keepAliveReadyTime = Time.time + _keepAlivePeriod;
             messageSender.CsSystemKeepAlive(Zalrevik.DateUtils.CurrentTimeMillis().ToString(), "100");
         }
     }

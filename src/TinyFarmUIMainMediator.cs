@@ -56,7 +56,7 @@ public class TinyFarmUIMainMediator : EventMediator
     private void PlayHarvestrAnimation(IEvent data)
     {
         PlantView plant = (PlantView) data.data;
-        plant.farmland.plantImagePath = farmlandManager.GetPlantSprite(plant.farmland.id);
+        plant.farmland.plantImagePath = farmlandManager.GetPlantSpritePath(plant.farmland.id);
         view.PlayHarvestrAnimation(plant);
     }
     

@@ -32,7 +32,7 @@ public class WareHouseMessageHandler : EventCommand
             item.id = source.propDefId;
             item.count = source.number;
             item.propDef = gameDefManager.GetPropDefById(item.id);
-            item.spritePath = farmlandManager.GetPlantSprite(item.id);
+            item.spritePath = farmlandManager.GetPlantSpritePath(item.id);
             return item;
         });
         // Dispatched on the context dispatcher so mediators outside this command receive the

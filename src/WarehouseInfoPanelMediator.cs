@@ -47,8 +47,8 @@ public class WarehouseInfoPanelMediator : EventMediator
     private List<WareHouseItem> GetAllItem()
     {
         List<WareHouseItem> itemList = new List<WareHouseItem>();
-        int num = UnityEngine.Random.Range(1, 10);
-        for (int i = 0; i < num; i++)
+        int count = UnityEngine.Random.Range(1, 10);
+        for (int i = 0; i < count; i++)
         {
             WareHouseItem item = new WareHouseItem();
             item.id = 1;

@@ -157,11 +157,11 @@ public class ArenaTests
     {
         using (var scene = Arena("arena-home", out var view))
         {
-            var b = NewUser();
+            var rival = NewUser();
             int me = System.Convert.ToInt32(StrangeIocUtils.GetInstance<RedGiftManager>().GetUserId());
             Post(AccessTokenHolder.accessToken, "arena_getInfo", "{}");
-            var defense = Attack(b.token, 0, me);
-            var attack = Attack(AccessTokenHolder.accessToken, 0, b.id);
+            var defense = Attack(rival.token, 0, me);
+            var attack = Attack(AccessTokenHolder.accessToken, 0, rival.id);
             var info = Post(AccessTokenHolder.accessToken, "arena_getInfo", "{}")[0]["data"];
 
             int requests = scene.Count("msgtype=arena_getInfo");
@@ -173,12 +173,12 @@ public class ArenaTests
             Assert.Equal("挑战券:" + info["tickets"], Field<Text>(home, "_ticketText").text);
             Assert.Matches(@"^\d\d:\d\d后获得1张挑战券$", Field<Text>(home, "_addTicketText").text);
 
-            var target = Rows(home, "_targetList").Single(r => TextAt(r, "_usernameText") == "用户" + Masked(b.id));
-            var targetInfo = info["targets"].Cast<JsonData>().Single(t => (int) t["userId"] == b.id);
+            var target = Rows(home, "_targetList").Single(r => TextAt(r, "_usernameText") == "用户" + Masked(rival.id));
+            var targetInfo = info["targets"].Cast<JsonData>().Single(t => (int) t["userId"] == rival.id);
             Assert.Equal(Money(targetInfo["balance"]) + "元", TextAt(target, "_balanceText"));
             Assert.Equal("+" + Money(targetInfo["bonus"]) + "元", TextAt(target, "_bonusText"));
             var enemy = Rows(home, "_defenseRecordList")[0];
-            Assert.Equal("用户" + Masked(b.id), TextAt(enemy, "_usernameText"));
+            Assert.Equal("用户" + Masked(rival.id), TextAt(enemy, "_usernameText"));
             Assert.Equal("-" + Money(defense["bonus"]) + "元", TextAt(enemy, "_lossText"));
             Assert.Equal((int) defense["state"] == 1 ? "Snatched" : "Failed", StateShown(enemy));
 
@@ -203,14 +203,14 @@ public class ArenaTests
     {
         using (var scene = Arena("arena-attack", out var view))
         {
-            var b = NewUser();
+            var rival = NewUser();
             StrangeIocUtils.GetContextDispatcher().Dispatch(ArenaEventType.HomeOpenReq);
-            Assert.True(scene.RunUntil(() => Rows(view.homeView, "_targetList").Any(r => TextAt(r, "_usernameText") == "用户" + Masked(b.id))));
+            Assert.True(scene.RunUntil(() => Rows(view.homeView, "_targetList").Any(r => TextAt(r, "_usernameText") == "用户" + Masked(rival.id))));
             var manager = StrangeIocUtils.GetInstance<RedGiftManager>();
 
             double before = manager.balance;
             int bags = scene.Count("msgtype=redGift_getBag");
-            var row = Rows(view.homeView, "_targetList").Single(r => TextAt(r, "_usernameText") == "用户" + Masked(b.id));
+            var row = Rows(view.homeView, "_targetList").Single(r => TextAt(r, "_usernameText") == "用户" + Masked(rival.id));
             row.Find("_attackButton").GetComponent<Button>().onClick.Invoke();
             var game = view.guessingGameView;
             Assert.True(scene.RunUntil(() => game.gameObject.activeSelf));

@@ -199,11 +199,11 @@ namespace RedArena
 
         private List<ArenaBaseView> _allViews = new List<ArenaBaseView>();
 
-        public void SetScale(IEvent da)
+        public void SetScale(IEvent payload)
         {
             // The payload must be a boxed int; any other type makes this cast throw. The same
             // whole-number value is used on all three axes.
-            int scale = (int)da.data;
+            int scale = (int)payload.data;
             arenaView.defenseNoticeView.transform.localScale = new UnityEngine.Vector3(scale, scale, scale);
         }
         public void SetRevangeActive()

@@ -31,9 +31,9 @@ namespace RedArena
         /// </summary>
         public void SetAmount(int state /* 0 Loss, 1 Win */, object amount)
         {
-            bool value = state == 1;
-            _winGroup.SetActive(value);
-            _lossGroup.SetActive(!value);
+            bool isWin = state == 1;
+            _winGroup.SetActive(isWin);
+            _lossGroup.SetActive(!isWin);
             _amountText.text = string.Format("+{0:F}元", amount);
         }
     }

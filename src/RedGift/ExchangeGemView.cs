@@ -81,7 +81,7 @@ namespace RedGift {
      
     }
 
-    private void Test1() {
+    private void LogNativeAdPosition() {
       Camera cam = Camera.main;
       var t = (RectTransform)NativeAd.transform;
       var screenPos = cam.WorldToScreenPoint(t.position);
@@ -94,7 +94,7 @@ namespace RedGift {
       var screenSize = new Vector2(Screen.width, Screen.height);
 
       float scaleFactor = canvas.scaleFactor;
-      var canvasSize = canvas.GetComponent<RectTransform>();
+      var canvasRect = canvas.GetComponent<RectTransform>();
       var size = t.sizeDelta;
 
       var leftBottomPos = canvasPos - size / 2;
@@ -105,7 +105,7 @@ namespace RedGift {
       rightTopPos += screenSize / 2;
 
       var canvasPos2 = canvasPos * scaleFactor;
-      UnityEngine.Debug.Log($"screenSize: {screenSize}, screenPos : {screenPos}, canvasSize : {canvasSize.sizeDelta}, " +
+      UnityEngine.Debug.Log($"screenSize: {screenSize}, screenPos : {screenPos}, canvasSize : {canvasRect.sizeDelta}, " +
         $"canvasPos : {canvasPos}, canvasPos2 : {canvasPos2}");
       UnityEngine.Debug.Log($"leftBottomPos: {leftBottomPos}, rightTopPos : {rightTopPos}");
       UnityEngine.Debug.Log($"leftBottomPos: {leftBottomPos * scaleFactor}, rightTopPos : {rightTopPos * scaleFactor}");

@@ -348,9 +348,9 @@ namespace RedGift
             if (data != null && data.connections != null)
             {
                 _socialUserConnections.Clear();
-                foreach (var no in data.connections)
+                foreach (var connection in data.connections)
                 {
-                    _socialUserConnections[no.providerId] = no;
+                    _socialUserConnections[connection.providerId] = connection;
                 }
             }
 

@@ -34,9 +34,9 @@ namespace Zalrevik
         {
         }
 
-        public ConfigurationProperties(string param)
+        public ConfigurationProperties(string prefix)
         {
-            this.Prefix = param;
+            this.Prefix = prefix;
         }
     }
 }

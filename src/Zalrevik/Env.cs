@@ -79,15 +79,15 @@ namespace Zalrevik
         {
             Type type = typeof(T);
             T instance = (T) Activator.CreateInstance(type);
-            ReflectionUtils.DoWithProperties(type, (fieldInfo) =>
+            ReflectionUtils.DoWithProperties(type, (property) =>
                 {
-                    Value valueAnn = ReflectionUtils.GetCustomAttribute<Value>(fieldInfo, false);
+                    Value valueAnn = ReflectionUtils.GetCustomAttribute<Value>(property, false);
                     if (valueAnn != null && valueAnn.Key != null)
                     {
-                        fieldInfo.SetValue(instance, Get(valueAnn.Key));
+                        property.SetValue(instance, Get(valueAnn.Key));
                     }
                 },
-                (fieldInfo) => { return true; });
+                (property) => { return true; });
 
             return instance;
         }
@@ -209,8 +209,8 @@ namespace Zalrevik
                 }
             }
 
-            var keys2 = new List<string>(allKeys);
-            keys2.Sort();
+            var sortedKeys = new List<string>(allKeys);
+            sortedKeys.Sort();
 
 
             // drop
@@ -235,7 +235,7 @@ namespace Zalrevik
             }
 
             sb.Append("#################  result ################# \n");
-            foreach (string key in keys2)
+            foreach (string key in sortedKeys)
             {
                 sb.AppendFormat("{0} = {1}\n", key, environment.GetProperty(key));
             }
