@@ -11,15 +11,13 @@ public class AccountMessageSender : BasedMessageSender
     /// </summary>
     public void CsAccountSignInSocial(string providerId = null, string providerUserId = null)
     {
-        var hbType = 0;
-
         var cs = new CsAccountSignInSocial();
         cs.providerId = providerId;
         cs.providerUserId = providerUserId;
         cs.runtimePlatform = appProperties.runtimePlatform;
         cs.packageName = Application.identifier;
         cs.versionName = Application.version;
-        cs.hbType = hbType;
+        cs.hbType = 0;
         // Sent straight through messageChannel, unlike CsAccountSignInAccessToken which uses
         // SendMessage.
         messageChannel.SendMessage(cs);

@@ -73,10 +73,9 @@ public class CashOutUIMainView : View
     /// </summary>
     public T GetPanel<T>(PanelKeys panelkey, out T panel) where T : Panel
     {
-        T p = popupMediator.GetPanel<T>(panelkey);
-        panel = p;
+        panel = popupMediator.GetPanel<T>(panelkey);
         panel.transform.SetParent(transform, false);
-        return p;
+        return panel;
     }
 
     /// <summary>
@@ -85,10 +84,9 @@ public class CashOutUIMainView : View
     /// </summary>
     public T OpenPanel<T>(PanelKeys panelkey, out T panel) where T : Panel
     {
-        T p =(T)popupMediator.OpenPanel(panelkey);
-        panel = p;
+        panel = (T)popupMediator.OpenPanel(panelkey);
         panel.transform.SetParent(transform, false);
         panel.Show();
-        return p;
+        return panel;
     }
 }

@@ -100,8 +100,7 @@ public class DemoAdsService : AdsServiceLike
 
     public void ShowNativeAd(object adsEventSource, Rect androidRect)
     {
-        var newRect = new Rect(androidRect.x, androidRect.y, androidRect.width, androidRect.height);
-        adsPanel.ShowNativeAd(newRect);
+        adsPanel.ShowNativeAd(androidRect);
     }
 
     public void CloseNativeAd()

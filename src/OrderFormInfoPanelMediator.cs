@@ -79,10 +79,8 @@ public class OrderFormInfoPanelMediator : EventMediator
             order.requireCount = Random.Range(50,100);
             // Reward is a tenth of the requirement, e.g. 73 required gives 7.3.
             order.rewardCount = order.requireCount * 0.1f;
-            int state = Random.Range(0, 3);
-            order.state = (OrderFormClass.OrderState)state;
-            int tag = Random.Range(0, 4);
-            order.tag = (OrderFormClass.OrderTag)tag;
+            order.state = (OrderFormClass.OrderState)Random.Range(0, 3);
+            order.tag = (OrderFormClass.OrderTag)Random.Range(0, 4);
             order.totalCount = Random.Range(0, 50);
             orders.Add(order);
         }

@@ -44,8 +44,7 @@ public class PlantPlantInfoPanelView : TinyFarmInfoPanelBaseView
     {
         mFarmland = farmlandInfo;
         // plantImagePath is a Resources path; if loading fails the sprite becomes null.
-        string plantPath = mFarmland.plantImagePath;
-        PlantInfoIamge.sprite = Resources.Load(plantPath, typeof(Sprite)) as Sprite;
+        PlantInfoIamge.sprite = Resources.Load(mFarmland.plantImagePath, typeof(Sprite)) as Sprite;
         PlantInfoIamge.SetNativeSize();
         // Cost is shown as given by the plot, with no formatting.
         CoinCost.text = farmlandInfo.cost.ToString();

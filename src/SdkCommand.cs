@@ -29,9 +29,7 @@ public class SdkCommand : EventCommand
     void OnAdsCommandEvent(IEvent e)
     {
         // The cast throws if the event data is not an AdsEvent.
-        AdsEvent ade = (AdsEvent)e.data;
-
-        sdkManager.ReportAdEvent(ade);
+        sdkManager.ReportAdEvent((AdsEvent)e.data);
     }
 
 }

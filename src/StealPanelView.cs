@@ -160,7 +160,7 @@ public class StealPanelView : Panel
             
             if (i>RecordContent.childCount-1)
             {
-                var prefab = Instantiate(StealRecordPrefab)as GameObject;
+                var prefab = Instantiate(StealRecordPrefab);
                 prefab.transform.SetParent(RecordContent);
                 // SetParent keeps world scale by default, so local scale is reset to 1.
                 prefab.transform.localScale = Vector3.one;

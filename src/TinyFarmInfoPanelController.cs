@@ -148,11 +148,10 @@ public class TinyFarmInfoPanelController : View
     /// </summary>
     public T GetPanel<T>(PanelKeys panelkey, out T panel) where T : Panel
     {
-        T getPanel = popupMediator.GetPanel<T>(panelkey);
-        panel = getPanel;
+        panel = popupMediator.GetPanel<T>(panelkey);
         panel.transform.SetParent(transform, false);
         panel.Show();
-        return getPanel;
+        return panel;
     }
 
     /// <summary>
@@ -161,10 +160,9 @@ public class TinyFarmInfoPanelController : View
     /// </summary>
     public T OpenPanel<T>(PanelKeys panelkey, out T panel) where T : Panel
     {
-        T openPanel = (T)popupMediator.OpenPanel(panelkey);
-        panel = openPanel;
+        panel = (T)popupMediator.OpenPanel(panelkey);
         panel.transform.SetParent(transform, false);
         panel.Show();
-        return openPanel;
+        return panel;
     }
 }

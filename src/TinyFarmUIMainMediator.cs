@@ -42,8 +42,7 @@ public class TinyFarmUIMainMediator : EventMediator
     {
         // The payload must be a Player. Setting it already writes the coin text, so the next line
         // writes the same value again.
-        Player player = (Player)payload.data;
-        view.player = player;
+        view.player = (Player)payload.data;
         view.CoinCount.text = view.player.coin.ToString();
     }
     private void UpdateAvatarCoinNumber(IEvent data)

@@ -372,7 +372,7 @@ public class HallTests
         {
             var app = StrangeIocUtils.GetInstance<AppProperties>();
             string login = "\"type\":\"system_clientReport\",\"data\":{\"key\":\"login\",\"value\":\"" + app.runtimePlatform + "\",\"value2\":\"" + app.versionName + "\"";
-            Assert.True(scene.RunUntil(() => scene.Count("Response: 200 -- [" + "{" + login) == 1));
+            Assert.True(scene.RunUntil(() => scene.Count("Response: 200 -- [{" + login) == 1));
 
             StrangeIocUtils.GetInstance<AdsServiceLike>().ShowRewarded(EventSource.WatchAdGetGift, null);
             string ads = "\"type\":\"system_clientReport\",\"data\":{\"key\":\"ads\",\"value\":\"RewardedVideo\",\"value2\":\"Rewarded\",\"value3\":\"WatchAdGetGift\"";

@@ -156,8 +156,7 @@ namespace RedGift
 
         private void OnExchangeGemReq(IEvent payload)
         {
-            var data = (CsRedGiftExchange) payload.data;
-            messageSender.SendMessage(data);
+            messageSender.SendMessage((CsRedGiftExchange) payload.data);
         }
 
         private void OnBagInfoReq()
@@ -271,8 +270,7 @@ namespace RedGift
 
         private void OnSocialConnectReq(IEvent payload)
         {
-            var req = (CsAccountConnectSocial) payload.data;
-            messageSender.SendMessage(req);
+            messageSender.SendMessage((CsAccountConnectSocial) payload.data);
         }
 
         public bool IsSignInNotice()
@@ -330,10 +328,9 @@ namespace RedGift
 
         private void OnSignInSuccess(IEvent payload)
         {
-            ScAccountSignInSocial data = (ScAccountSignInSocial) payload.data;
             // The account is stored before the follow-up requests, so IsSignIn and
             // CheckGpvGameOptions see the player as signed in at once.
-            _account = data;
+            _account = (ScAccountSignInSocial) payload.data;
             // 登录成功后，立刻发送请求背包的消息
             GetBag();
             // 登陆成功后，立刻发送请求社交网络查询
@@ -373,8 +370,7 @@ namespace RedGift
 
         private void OnBagInfo(IEvent payload)
         {
-            var data = (PsRedGiftBag) payload.data;
-            _bag = data;
+            _bag = (PsRedGiftBag) payload.data;
         }
 
         /// <summary>
@@ -410,8 +406,7 @@ namespace RedGift
 
         private void OnExchangeHistory(IEvent e)
         {
-            var data = (ScRedGiftExchangeHistory) e.data;
-            _exchangeHistory = data;
+            _exchangeHistory = (ScRedGiftExchangeHistory) e.data;
         }
 
         private void OnGpvGameOptions(IEvent e)

@@ -95,7 +95,7 @@ namespace RedLottery
 
         private void UpdateVisuals()
         {
-            if (_data == (UserQuest)null)
+            if (_data == null)
             {
                 return;
             }

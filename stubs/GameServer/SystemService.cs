@@ -28,11 +28,9 @@ namespace GameServer
         /// <summary>data: {clientTimeMillis, pingTimeMillis}; reply: {clientTimeMillis, serverTime}.</summary>
         private void KeepAlive(Request request, JsonData data)
         {
-            long now = CurrentTimeMillis();
-
             var reply = Json.Object();
             reply["clientTimeMillis"] = Json.Str(data, "clientTimeMillis");
-            reply["serverTime"] = now.ToString();
+            reply["serverTime"] = CurrentTimeMillis().ToString();
             request.Reply(FarmMessageType.system_keepAlive, reply);
         }
 

@@ -30,7 +30,7 @@ namespace UnityEngine
 
     public static class RectTransformUtility
     {
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return cam != null ? (Vector2)cam.WorldToScreenPoint(worldPoint) : (Vector2)worldPoint; }
+        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint) { return cam != null ? cam.WorldToScreenPoint(worldPoint) : worldPoint; }
         public static bool ScreenPointToLocalPointInRectangle(RectTransform rect, Vector2 screenPoint, Camera cam, out Vector2 localPoint)
         {
             Vector3 world = cam != null ? cam.ScreenToWorldPoint(screenPoint) : (Vector3)screenPoint;
