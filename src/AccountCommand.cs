@@ -35,8 +35,8 @@ public class AccountCommand : EventCommand
     private void OnAccountLoginEnterReq()
     {
         Debug.Log("[Account] OnAccountLoginEnterReq");
-        // Enter-login reuses or creates a stored device GUID; device login below builds a fresh
-        // identifier each time.
+        // Enter-login reuses or creates a stored device GUID; device login below builds its
+        // identifier from the device id each time and stores none.
         accountManager.RequestLogin();
     }
 

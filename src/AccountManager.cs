@@ -46,14 +46,14 @@ public class AccountManager
 
     private string localAccessToken
     {
-        // PlayerPrefs returns an empty string when the key is missing, which RequestLogin treats
-        // as no stored GUID.
         get { return PlayerPrefs.GetString(LocalAccessTokenKey); }
         set { PlayerPrefs.SetString(LocalAccessTokenKey, value); }
     }
 
     private string localDeviceGuid
     {
+        // PlayerPrefs returns an empty string when the key is missing, which RequestLogin treats
+        // as no stored GUID.
         get { return PlayerPrefs.GetString(LocalDeviceGuidKey); }
         set { PlayerPrefs.SetString(LocalDeviceGuidKey, value); }
     }

@@ -54,7 +54,7 @@ public class CalenderInfoPanelMediator : EventMediator
         info.allReward = allReward;
         info.checkInDayCount = Random.Range(0, 10);
         info.globalSpeedUpUseCount = Random.Range(0, 10);
-        // The requirement is at least 10, so the fill ratio below never divides by zero.
+        // The requirement is at least 10, so the view's fill ratio never divides by zero.
         info.globalSpeedUpRequirment = Random.Range(10, 20);
         return info;
 

@@ -29,7 +29,7 @@ public class ChestInfoPanelView : TinyFarmInfoPanelBaseView
     protected override void Awake()
     {
         base.Awake();
-        // Wired in Awake, not Init, unlike the other info panels, so it is registered once when
+        // Wired in Awake, not Init, as in TransportCarInfoPanelView, so it is registered once when
         // the object wakes.
         GetRewardBtn.onClick.AddListener(SendGetRewardRequest);
     }

@@ -13,7 +13,7 @@ public class DoTweenLoopingAnimation : MonoBehaviour
     public float DuringTime;
     void Start()
     {
-        // The single-argument Vector3 constructor sets z to 0, snapping the object to the low
+        // The two-argument Vector3 constructor sets z to 0, snapping the object to the low
         // point before the first rise.
         transform.localPosition = new Vector3(transform.localPosition.x, DownParameter);
         UPDG();

@@ -105,7 +105,7 @@ public class FarmlandPlantMediator : EventMediator
     }
 
     /// <summary>
-    /// The event is forwarded whole, not unwrapped. The receiver gets the IEvent, not the Farmland.
+    /// The event is forwarded whole, so the receiver finds the view's Farmland in its data.
     /// </summary>
     public void RequestGrowingSpeedUp(IEvent data)
     {

@@ -38,8 +38,7 @@ public class HallMessageHandler : EventCommand
     private void hall_getChestReward(IEvent data)
     {
         Debug.LogWarning("宝箱奖励获取成功");
-        // The whole IEvent is passed on as the payload, so listeners find the reply in data.data,
-        // one level down.
+        // The whole IEvent is passed on, so listeners find the reply in their event's data.
         contextDispathcer.Dispatch(FarmEventType.HallGetChestRewardComplete, data);
     }
 

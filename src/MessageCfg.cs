@@ -12,8 +12,7 @@ public class MessageCfg
     public const string system_clientReport = "system_clientReport";
 
     /// <summary>
-    /// The red-gift opcodes (RedGiftManager's messages): no key for them is written anywhere, so
-    /// they are named as FarmMessageType names its keys, module_action.
+    /// The red-gift opcodes (RedGiftManager's messages), named module_action like FarmMessageType's.
     /// </summary>
     public const string redGift_getBag = "redGift_getBag";
     public const string redGift_getQuestState = "redGift_getQuestState";

@@ -56,9 +56,9 @@ public class LotteryTests
         return Rows(scene, "QuestList").Single(r => Text(r, "_roundText") == "t" + round + "h");
     }
 
-    /// <summary>Keeps today's user quest of a round with times around now, as the rounds' own would be.</summary>
     private static DateTime now;
 
+    /// <summary>Keeps today's user quest of a round with times around now, as the rounds' own would be.</summary>
     private static void Keep(int round, double beginHours, double endHours)
     {
         UserQuest userQuest = new UserQuest();

@@ -10,7 +10,7 @@ namespace Zalrevik
         string GetProperty(string key);
 
         /// <summary>
-        /// The value converted to T, for example "80" to an int or "demo" to an enum.
+        /// The value converted to T, for example "80" to an int.
         /// </summary>
         T GetProperty<T>(string key);
     }

@@ -6,7 +6,7 @@ using LitJson;
 
 namespace GameServer
 {
-    /// <summary>One player's state kept in memory. Later areas add their own state beside it.</summary>
+    /// <summary>One player's state kept in memory; the other services keep theirs by user id.</summary>
     public class Account
     {
         public int userId;

@@ -148,7 +148,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>Blank stand-ins for art and references the scene would have set (see DESIGN: placeholders).</summary>
+    /// <summary>Blank stand-ins for art and references the scene would have set.</summary>
     internal static class Placeholders
     {
         const int MaxDepth = 4;
