@@ -21,8 +21,8 @@ public class GrowingSpeedUPInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     }
 
     /// <summary>
-    /// The plot is captured when the button is pressed; PropId.RewardVideoAd is the ad price type, also used for ad
-    /// planting.
+    /// The plot is captured when the button is pressed; PropId.RewardVideoAd is the ad price type,
+    /// also used for ad planting.
     /// </summary>
     private void SpeedUpRequest(IEvent data)
     {

@@ -39,8 +39,8 @@ public class PlantPlantInfoPanelMediator : TinyFarmInfoPanelBaseMediator
     private void AdQuickProduce(IEvent data)
     {
         Farmland farmland = (Farmland)data.data;
-        // Ad planting sends PropId.RewardVideoAd only after the rewarded ad finishes; if the ad does not complete,
-        // nothing is sent.
+        // Ad planting sends PropId.RewardVideoAd only after the rewarded ad finishes; if the ad does
+        // not complete, nothing is sent.
         adsService.ShowRewarded(EventSource.WatchAdGetGift,
             delegate
             {
